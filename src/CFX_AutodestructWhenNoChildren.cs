@@ -1,0 +1,21 @@
+/*
+ * Destroys its own object on the first frame it has no child transforms left.
+ */
+using UnityEngine;
+
+public class CFX_AutodestructWhenNoChildren : MonoBehaviour {
+
+    public CFX_AutodestructWhenNoChildren()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (transform.childCount == 0)
+        {
+            Destroy(gameObject);
+        }
+    }
+}

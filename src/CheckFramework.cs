@@ -1,0 +1,21 @@
+/*
+ * On Awake, looks for a loaded scene named "01_Init" and, if none is found, loads it in Single
+ * mode, which replaces every scene currently loaded.
+ */
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class CheckFramework : MonoBehaviour
+{
+    private void Awake()
+    {
+        for (int i = 0; i < SceneManager.sceneCount; ++i)
+        {
+            var scene = SceneManager.GetSceneAt(i);
+            if (scene.name == "01_Init")
+                return;
+        }
+
+        SceneManager.LoadScene("01_Init", LoadSceneMode.Single);
+    }
+}

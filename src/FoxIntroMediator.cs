@@ -1,0 +1,10 @@
+using strange.extensions.mediation.api;
+using strange.extensions.mediation.impl;
+using UnityEngine;
+using O = UtilityScripts;
+
+/// <summary>
+/// Empty mediator that gives the view a binding in StrangeIoC.
+/// </summary>
+public class FoxIntroMediator : EventMediator 
+{}

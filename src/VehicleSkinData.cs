@@ -1,0 +1,5 @@
+public class VehicleSkinData 
+{
+    public CharacterId characterId;
+    public LootTypeId lootTypeId;
+}

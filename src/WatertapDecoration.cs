@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Spine.Unity;
+
+public class WatertapDecoration : MonoBehaviour
+{
+    public SkeletonAnimation waterAnimation;
+
+    private List<string> states = new List<string> {"idle", "on"};
+    private int index;
+
+    private void Start()
+    {
+        // The int Range excludes its upper bound, so with two states this always gives 0, the
+        // "idle" state.
+        index = Random.Range(0, states.Count - 1);
+        waterAnimation.state.SetAnimation(0, states[index], true);
+    }
+
+    public void OnTouch()
+    {
+        // Each touch toggles between the two states.
+        index++;
+        index %= states.Count;
+        waterAnimation.state.SetAnimation(0, states[index], true);
+    }
+}
