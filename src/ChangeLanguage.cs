@@ -2,7 +2,6 @@
  * Switches the game language from the event's string payload. It records the language on the user,
  * derives the skin uniform and region, saves, loads translations and then announces the change.
  */
-using Curiosity;
 using LitJson;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using strange.extensions.mediation.api;
 using strange.extensions.mediation.impl;
 using UnityEngine;
-using O = UtilityScripts;
 
 /// <summary>
 /// Empty mediator that gives the view a binding in StrangeIoC.

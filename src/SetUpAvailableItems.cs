@@ -2,7 +2,6 @@ using strange.extensions.command.impl;
 using strange.extensions.injector.api;
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 using DorteTro.Shared.Extensions;
 
 /// <summary>

@@ -1,0 +1,53 @@
+using strange.extensions.context.api;
+using strange.extensions.context.impl;
+using UnityEngine;
+
+/// <summary>
+/// Maps the models, services, views and the first command, then fires INIT (which binds the other
+/// commands) and START (which runs the startup chain).
+/// </summary>
+public class GameContext : Context
+{
+    public GameContext(MonoBehaviour view) : base(view)
+    {
+    }
+
+    protected override void MapBindings()
+    {
+        // Models
+        injectionBinder.Bind<UserState>().ToSingleton();
+        injectionBinder.Bind<Configuration>().ToSingleton();
+        injectionBinder.Bind<Mission>().ToSingleton();
+        injectionBinder.Bind<UIState>().ToSingleton();
+        injectionBinder.Bind<House>().ToSingleton();
+        injectionBinder.Bind<Localization>().ToSingleton();
+        injectionBinder.Bind<HiddenObjects>().ToSingleton();
+        injectionBinder.Bind<Purchase>().ToSingleton();
+
+        // Services
+        injectionBinder.Bind<ConfigService>().ToSingleton();
+        injectionBinder.Bind<StorageService>().ToSingleton();
+        injectionBinder.Bind<PurchaseService>().ToSingleton();
+        injectionBinder.Bind<BackButtonService>().ToSingleton();
+
+        // Injection, Singleton.Get and AudioService.instance reach the same object; it is set up
+        // before START so the saved sound switches that InitUserCommand applies stick.
+        var audioService = Singleton.Get<AudioService>();
+        audioService.Setup();
+        injectionBinder.Bind<AudioService>().ToValue(audioService);
+
+        // UIState raises this with no null check, so it is subscribed before any popup opens.
+        injectionBinder.GetInstance<UIState>().onPopupStatusChanged += () => dispatcher.Dispatch(EventId.UI_POPUP_STATUS_CHANGED);
+
+        // Views
+        mediationBinder.Bind<InitView>().To<InitMediator>();
+
+        commandBinder.Bind(GameContextEvent.INIT).To<BindCommands>().Once();
+    }
+
+    public override void Launch()
+    {
+        dispatcher.Dispatch(GameContextEvent.INIT);
+        dispatcher.Dispatch(ContextEvent.START);
+    }
+}

@@ -1,0 +1,13 @@
+// Plain engine stand-in (not Unity's code): what draws an object keeps its settings; nothing is drawn.
+namespace UnityEngine
+{
+    public class Renderer : Component
+    {
+        /// <summary>
+        /// Order within the sorting layer; higher is drawn on top.
+        /// </summary>
+        public int sortingOrder { get; set; }
+
+        public string sortingLayerName { get; set; } = "Default";
+    }
+}

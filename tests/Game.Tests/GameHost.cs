@@ -1,0 +1,49 @@
+using System;
+using System.IO;
+using strange.extensions.context.impl;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Plays the host's part as the example player does: a fresh engine on a data folder of the test's
+/// own, scene 01_Init's objects, then frames.
+/// </summary>
+public static class GameHost
+{
+    public static string NewDataFolder()
+    {
+        return Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+    }
+
+    /// <summary>
+    /// A profile saved by an earlier start.
+    /// </summary>
+    public static void SaveProfile(string folder, string json)
+    {
+        Engine.Reset(folder);
+        PlayerPrefs.SetString("user_state", json);
+        PlayerPrefs.Save();
+    }
+
+    public static void Start(string folder, Action beforeStart = null)
+    {
+        Engine.Reset(folder);
+        Singleton.ResetAll();
+        ReviewState.appVersionReviewed = null;
+        beforeStart?.Invoke();
+
+        new GameObject("Context").AddComponent<GameContextView>();
+        var init = new GameObject("Init").AddComponent<InitView>();
+        init.cameraObject = new GameObject("Boot Camera");
+        Engine.Step(3);
+    }
+
+    public static T Get<T>()
+    {
+        return Context.firstContext.injectionBinder.GetInstance<T>();
+    }
+
+    public static string SavedProfile => PlayerPrefs.GetString("user_state");
+}
