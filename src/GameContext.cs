@@ -41,6 +41,14 @@ public class GameContext : Context
 
         // Views
         mediationBinder.Bind<InitView>().To<InitMediator>();
+        mediationBinder.Bind<FoxIntroView>().To<FoxIntroMediator>();
+        mediationBinder.Bind<DebugView>().To<DebugMediator>();
+        mediationBinder.Bind<SkyBackgroundView>().To<SkyBackgroundMediator>();
+        mediationBinder.Bind<DynamicFloorsView>().To<DynamicFloorsMediator>();
+        mediationBinder.Bind<EvidenceRoomView>().To<EvidenceRoomMediator>();
+        mediationBinder.Bind<FinishedMissionView>().To<FinishedMissionMediator>();
+        mediationBinder.Bind<TutorialHideHouseButtonView>().To<TutorialHideHouseButtonMediator>();
+        mediationBinder.Bind<TutorialZoomOutButtonView>().To<TutorialZoomOutMediator>();
 
         commandBinder.Bind(GameContextEvent.INIT).To<BindCommands>().Once();
     }

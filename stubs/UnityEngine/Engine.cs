@@ -124,7 +124,6 @@ namespace UnityEngine
             Input.keysDown.Clear();
             Input.keysDown.UnionWith(pressedKeys);
             pressedKeys.Clear();
-            UpdateInput();
 
             foreach (var behaviour in Behaviours())
             {

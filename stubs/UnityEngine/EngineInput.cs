@@ -1,4 +1,4 @@
-// Plain engine stand-in (not Unity's code): the host's side of the device: screen size, touches, mouse and pointer events.
+// Plain engine stand-in (not Unity's code): the host's side of the device: screen size, touches and pointer events.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,8 +10,6 @@ namespace UnityEngine
     {
         public const int DefaultScreenWidth = 1920;
         public const int DefaultScreenHeight = 1080;
-
-        private static readonly List<int> pressedMouseButtons = new List<int>();
 
         /// <summary>
         /// The screen's size in pixels from now on; Engine.Reset goes back to 1920 x 1080.
@@ -30,22 +28,6 @@ namespace UnityEngine
         {
             Input.touches.Clear();
             Input.touches.AddRange(touches);
-        }
-
-        /// <summary>
-        /// Where the mouse is from now on, in screen pixels.
-        /// </summary>
-        public static void SetMousePosition(Vector3 position)
-        {
-            Input.mousePosition = position;
-        }
-
-        /// <summary>
-        /// The button goes down in the next frame and is up again after it.
-        /// </summary>
-        public static void PressMouseButton(int button)
-        {
-            pressedMouseButtons.Add(button);
         }
 
         /// <summary>
@@ -103,19 +85,6 @@ namespace UnityEngine
         {
             SetScreenSize(DefaultScreenWidth, DefaultScreenHeight);
             Input.touches.Clear();
-            Input.mousePosition = Vector3.zero;
-            Input.mouseButtonsDown.Clear();
-            pressedMouseButtons.Clear();
-        }
-
-        /// <summary>
-        /// At the start of a frame: the mouse buttons pressed since the last one go down.
-        /// </summary>
-        private static void UpdateInput()
-        {
-            Input.mouseButtonsDown.Clear();
-            Input.mouseButtonsDown.UnionWith(pressedMouseButtons);
-            pressedMouseButtons.Clear();
         }
     }
 }

@@ -1,6 +1,6 @@
 // Plain engine stand-in (not Unity's code): input comes from the host; a key pressed with
-// Engine.PressKey is down during the next frame. Touches, the mouse position and mouse presses are
-// set by the host as well (EngineInput.cs).
+// Engine.PressKey is down during the next frame. The host sets the touches as well
+// (EngineInput.cs).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,7 +8,6 @@ namespace UnityEngine
     public static class Input
     {
         internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
-        internal static readonly HashSet<int> mouseButtonsDown = new HashSet<int>();
         internal static readonly List<Touch> touches = new List<Touch>();
 
         public static bool GetKeyDown(KeyCode key)
@@ -27,22 +26,6 @@ namespace UnityEngine
         public static Touch GetTouch(int index)
         {
             return touches[index];
-        }
-
-        // ------------------------------------------------------------------
-        // Mouse
-        // ------------------------------------------------------------------
-        /// <summary>
-        /// In screen pixels, (0, 0) at the bottom left.
-        /// </summary>
-        public static Vector3 mousePosition { get; internal set; }
-
-        /// <summary>
-        /// True during the frame in which the button (0 left, 1 right, 2 middle) went down.
-        /// </summary>
-        public static bool GetMouseButtonDown(int button)
-        {
-            return mouseButtonsDown.Contains(button);
         }
     }
 }

@@ -232,4 +232,21 @@ public class StartupTests
         Assert.True(SceneManager.GetSceneByName("02_PersistentUI").isLoaded);
         Assert.DoesNotContain(SceneManager.GetSceneByName("01_Init").GetRootGameObjects(), go => go.name == "Boot Camera");
     }
+
+    [Fact]
+    public void IntroLoadsHomeAndThenUnloadsItself()
+    {
+        FoxIntroView intro = null;
+        GameHost.Start(folder, () => Engine.SetSceneContent("03_FoxIntro", () =>
+        {
+            intro = new GameObject("Intro").AddComponent<FoxIntroView>();
+            intro.dummyText = new GameObject("Skip Text");
+        }));
+        Assert.True(intro.GetComponent<FoxIntroMediator>() != null);
+
+        Engine.Step(5);
+
+        Assert.True(SceneManager.GetSceneByName("04_Home").isLoaded);
+        Assert.False(SceneManager.GetSceneByName("03_FoxIntro").isLoaded);
+    }
 }
