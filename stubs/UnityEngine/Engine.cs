@@ -23,7 +23,6 @@ namespace UnityEngine
 
         private static readonly List<GameObject> gameObjects = new List<GameObject>();
         private static readonly List<Object> destroyQueue = new List<Object>();
-        private static readonly List<KeyCode> pressedKeys = new List<KeyCode>();
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
         private static readonly List<KeyValuePair<double, KeyValuePair<MonoBehaviour, string>>> invokes =
             new List<KeyValuePair<double, KeyValuePair<MonoBehaviour, string>>>();
@@ -44,8 +43,6 @@ namespace UnityEngine
             }
             gameObjects.Clear();
             destroyQueue.Clear();
-            pressedKeys.Clear();
-            Input.keysDown.Clear();
             ResetInput();
             AudioListener.volume = 1f;
             coroutines.Clear();
@@ -97,14 +94,6 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The key goes down in the next frame and is up again after it.
-        /// </summary>
-        public static void PressKey(KeyCode key)
-        {
-            pressedKeys.Add(key);
-        }
-
-        /// <summary>
         /// What the application does when it ends: the preferences are written.
         /// </summary>
         public static void Quit()
@@ -121,9 +110,7 @@ namespace UnityEngine
             time = frameCount * (double)frameDelta;
 
             SceneManager.Update();
-            Input.keysDown.Clear();
-            Input.keysDown.UnionWith(pressedKeys);
-            pressedKeys.Clear();
+            UpdateInput();
 
             foreach (var behaviour in Behaviours())
             {

@@ -11,6 +11,16 @@ namespace UnityEngine
         public const int DefaultScreenWidth = 1920;
         public const int DefaultScreenHeight = 1080;
 
+        private static readonly List<KeyCode> pressedKeys = new List<KeyCode>();
+
+        /// <summary>
+        /// The key goes down in the next frame and is up again after it.
+        /// </summary>
+        public static void PressKey(KeyCode key)
+        {
+            pressedKeys.Add(key);
+        }
+
         /// <summary>
         /// The screen's size in pixels from now on; Engine.Reset goes back to 1920 x 1080.
         /// </summary>
@@ -83,8 +93,20 @@ namespace UnityEngine
 
         private static void ResetInput()
         {
+            pressedKeys.Clear();
+            Input.keysDown.Clear();
             SetScreenSize(DefaultScreenWidth, DefaultScreenHeight);
             Input.touches.Clear();
+        }
+
+        /// <summary>
+        /// At the start of a frame: the keys pressed since the last one go down.
+        /// </summary>
+        private static void UpdateInput()
+        {
+            Input.keysDown.Clear();
+            Input.keysDown.UnionWith(pressedKeys);
+            pressedKeys.Clear();
         }
     }
 }
