@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using LitJson;
+using strange.extensions.dispatcher.eventdispatcher.api;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -89,7 +90,7 @@ public class StartupTests
         var userState = GameHost.Get<UserState>();
         userState.AddLoot(LootTypeId.Dollars);
         userState.AddItemToCollection("op_mask", "op");
-        GameHost.Get<strange.extensions.dispatcher.eventdispatcher.api.IEventDispatcher>().Dispatch(EventId.SAVE_USER_STATE);
+        GameHost.Get<IEventDispatcher>().Dispatch(EventId.SAVE_USER_STATE);
 
         Assert.DoesNotContain("STORAGE_ID", GameHost.SavedProfile);
         Assert.DoesNotContain("FORMAT_VERSION", GameHost.SavedProfile);
@@ -178,20 +179,36 @@ public class StartupTests
         Assert.Equal(new List<string> { "second" }, pressed);
     }
 
+    [Fact]
+    public void PopupChangesAreDispatched()
+    {
+        GameHost.Start(folder);
+        int changes = 0;
+        GameHost.Get<IEventDispatcher>().AddListener(EventId.UI_POPUP_STATUS_CHANGED, () => changes++);
+
+        GameHost.Get<UIState>().AddActivePopup();
+
+        Assert.Equal(1, changes);
+    }
+
     // ------------------------
     // Sound
     // ------------------------
     [Fact]
-    public void MusicAndLoopsPlayFromTheAudioLibrary()
+    public void MusicLoopsAndEffectsPlayFromTheAudioLibrary()
     {
         var music = AudioClip.Create("main", 44100 * 3, 1, 44100, false);
         var alarm = AudioClip.Create("alarm", 44100, 1, 44100, false);
+        var callEnglish = AudioClip.Create("call-en", 44100, 1, 44100, false);
+        var callGerman = AudioClip.Create("call-de", 44100, 1, 44100, false);
         GameHost.Start(folder, () =>
         {
             var prefab = new GameObject("AudioLibrary");
             var library = prefab.AddComponent<AudioLibrary>();
             library.items.Add(new AudioLibrary.Item { id = AudioId.BackgroundMusicMain, clip = music });
             library.items.Add(new AudioLibrary.Item { id = AudioId.TruckAlarm, clip = alarm });
+            library.items.Add(new AudioLibrary.Item { id = AudioId.PoliceRadioCall, clip = callEnglish, localization = AudioLocalizationId.English });
+            library.items.Add(new AudioLibrary.Item { id = AudioId.PoliceRadioCall, clip = callGerman, localization = AudioLocalizationId.German });
             Engine.AddResource("AudioLibrary", prefab);
         });
         var audioService = GameHost.Get<AudioService>();
@@ -204,6 +221,9 @@ public class StartupTests
         var sources = AudioSources();
         Assert.Contains(sources, source => source.clip == music && source.isPlaying);
         Assert.Contains(sources, source => source.clip == alarm && source.loop && source.isPlaying);
+
+        audioService.PlayLocalizedEffect(AudioId.PoliceRadioCall, AudioLocalizationId.German);
+        Assert.Contains(sources, source => source.lastOneShot == callGerman);
 
         audioService.StopAllLoops();
         Assert.DoesNotContain(AudioSources(), source => source.clip == alarm && source.isPlaying);
