@@ -76,6 +76,13 @@ public class AddPackage : EventCommand
                     }
                 }
 
+                // A bought room opens in the house with its unveil animation.
+                if (configuration.hiddenObject.rooms.ContainsKey(unlockId))
+                {
+                    configuration.hiddenObject.rooms[unlockId].unlocked = true;
+                    house.roomsToUnveil.Add(unlockId);
+                }
+
             }
         }        dispatcher.Dispatch(EventId.SAVE_USER_STATE);
 

@@ -5,7 +5,7 @@ public static class AudioIdHelper
     /// <summary>
     /// True only for these five language codes.
     /// </summary>
-    public static bool UseEuropeanSound(string languageId)
+    public static bool UseEuropeanSound(this string languageId)
     {
         switch (languageId)
         {

@@ -49,6 +49,16 @@ public class BannerMediator : EventMediator {
         // Each registration counts as one home screen visit; the count is kept in memory until the
         // next Save.
         this.bannerModel.homeScreenVisits++;
+
+        this.view.onMoreApps += OnMoreApps;
+        this.view.onShowRateUs += OnShowRateUs;
+        this.view.onIAP += OnIAP;
+        this.view.onClose += OnClose;
+        this.view.onShowBanner += OnShowBanner;
+        this.view.onSkipIAPBanner += OnSkipIAPBanner;
+
+        this.view.bannerIndex = this.bannerModel.bannerIndex;
+        this.view.Setup(this.userState.gameStarts, this.bannerModel.showBanner, HasBoughtAllIAP());
     }
 
     private void OnDestroy()

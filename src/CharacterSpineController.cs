@@ -46,6 +46,8 @@ public class CharacterSpineController : MonoBehaviour
 
     public void SetSkin(CharacterSkinData data)
     {
+        EnsureSkeleton();
+        SpineSkineUtils.SetCharacterSkin(skeletonAnimation.skeleton, data);
     }
 
     /// <summary>

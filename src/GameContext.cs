@@ -47,8 +47,27 @@ public class GameContext : Context
         mediationBinder.Bind<DynamicFloorsView>().To<DynamicFloorsMediator>();
         mediationBinder.Bind<EvidenceRoomView>().To<EvidenceRoomMediator>();
         mediationBinder.Bind<FinishedMissionView>().To<FinishedMissionMediator>();
+        mediationBinder.Bind<MissionView>().To<MissionMediator>();
+        mediationBinder.Bind<SceneryView>().To<SceneryMediator>();
+        mediationBinder.Bind<PoliceCarView>().To<PoliceCarMediator>();
+        mediationBinder.Bind<PoliceCarDriverView>().To<PoliceCarDriverMediator>();
+        mediationBinder.Bind<GangsterCarView>().To<GangsterCarMediator>();
+        mediationBinder.Bind<GangsterMissionView>().To<GangsterMissionMediator>();
         mediationBinder.Bind<TutorialHideHouseButtonView>().To<TutorialHideHouseButtonMediator>();
         mediationBinder.Bind<TutorialZoomOutButtonView>().To<TutorialZoomOutMediator>();
+        mediationBinder.Bind<StationView>().To<StationMediator>();
+        mediationBinder.Bind<TutorialStationView>().To<TutorialStationMediator>();
+        mediationBinder.Bind<GangsterStationView>().To<GangsterStationMediator>();
+        mediationBinder.Bind<GarageView>().To<GarageMediator>();
+        mediationBinder.Bind<UITransitionView>().To<UITransitionMediator>();
+        mediationBinder.Bind<HomeView>().To<HomeMediator>();
+        mediationBinder.Bind<SettingsView>().To<SettingsMediator>();
+        mediationBinder.Bind<ParentAreaView>().To<ParentAreaMediator>();
+        mediationBinder.Bind<MoreAppsView>().To<MoreAppsMediator>();
+        mediationBinder.Bind<TeamPageView>().To<TeamPageMediator>();
+        mediationBinder.Bind<RateUsView>().To<RateUsMediator>();
+        mediationBinder.Bind<BannerView>().To<BannerMediator>();
+        mediationBinder.Bind<ShopView>().To<ShopMediator>();
 
         commandBinder.Bind(GameContextEvent.INIT).To<BindCommands>().Once();
     }

@@ -10,7 +10,7 @@ public class GangsterCarMediator : EventMediator {
 		base.OnRegister();
 		this.view.onNewCarLoaded += this.HandleNewCarLoaded;
 		// The check is on the police car while the setup uses the gangster car.
-		if (this.mission.selectedPoliceCar != PoliceCarId.NONE) {
+		if (this.mission.selectedPoliceCar != PoliceCarId.None) {
 			view.Setup(this.mission.selectedGangsterCar);
 		}
 	}

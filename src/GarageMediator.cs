@@ -27,7 +27,7 @@ public class GarageMediator : EventMediator
         view.onNextCar += HandleNextCar;
 
         // With no car selected, nothing is loaded until a switch is requested.
-        if (mission.selectedPoliceCar != PoliceCarId.NONE)
+        if (mission.selectedPoliceCar != PoliceCarId.None)
         {
             view.Setup(mission.selectedPoliceCar);
         }

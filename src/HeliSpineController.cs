@@ -20,6 +20,7 @@ public class HeliSpineController : MonoBehaviour
 
     public void SetSkin(CharacterSkinData skinData)
     {
+        skeletonAnimation.skeleton.SetCharacterSkin(skinData);
     }
 
     /// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Stocky;
 using UnityEngine;
 
 public class HomeMediator : UIScreenMediator
@@ -53,7 +52,10 @@ public class HomeMediator : UIScreenMediator
 
 		uiState.currentScene = "04_Home";
 		
+		homeView.onOpenRewards += OnOpenRewards;
+		homeView.onOpenIAP += OnOpenIAP;
 		homeView.onStart += OnStart;
+		homeView.onParentArea += OnParentArea;
 		homeView.onToggleContentLocked += OnToggleContentLocked;
 		homeView.onSettings += OnSettings;
 		homeView.onDebugUITransitionAndContinueWith += HandleDebugUITransitionAndContinueWith;
@@ -63,6 +65,12 @@ public class HomeMediator : UIScreenMediator
 
 		// Items stay locked until the marker for a home visit is recorded.
 		homeView.SetTutorialLockedItems(!userState.HasProgressMarker("prhmvst"));
+
+		if (!userState.HasProgressMarker("prhmvst"))
+		{
+			userState.AddProgressMarker("prhmvst");
+			dispatcher.Dispatch(EventId.SAVE_USER_STATE);
+		}
 
 		audioService.PlayMusic(AudioId.BackgroundMusicMain);
 
@@ -145,6 +153,23 @@ public class HomeMediator : UIScreenMediator
 		audioService.PlayEffect(AudioId.UIButtonClickedStandard);
 		Hide();
 		dispatcher.Dispatch(EventId.UI_SCREENS_SHOW, new List<UIScreenId> {UIScreenId.Settings});
+	}
+
+	/// <summary>
+	/// The rating prompt that InitUserCommand asks for (recording this version in ReviewState) is
+	/// asked before the persistent UI has loaded, so Home shows it.
+	/// </summary>
+	void showPrompt()
+	{
+		if (ReviewState.appVersionReviewed == Application.version)
+		{
+			dispatcher.Dispatch(EventId.UI_SCREENS_SHOW, new List<UIScreenId> {UIScreenId.RateUs});
+		}
+	}
+
+	void hidePrompt()
+	{
+		dispatcher.Dispatch(EventId.UI_SCREENS_HIDE, new List<UIScreenId> {UIScreenId.RateUs});
 	}
 
 	void HandleDebugUITransitionAndContinueWith(System.Action callback)

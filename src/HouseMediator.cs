@@ -45,8 +45,10 @@ public class HouseMediator : EventMediator
         uiState.currentScene = "Station";
 
         dispatcher.AddListener(EventId.HOUSE_STATE_UPDATED, OnHouseStateUpdated);
+        dispatcher.AddListener(EventId.ALERT_START_ALERT, OnAlertStarted);
 
         view.onStart += OnStart;
+        view.onVehicleTouched += OnVehicleTouched;
         view.onAlertTimerFinished += OnAlertTimerFinished;
         view.onReadyToLoadMission += OnReadyToLoadMission;
         view.onSwitchBackgroundMusic += OnSwitchBackgroundMusic;
@@ -64,8 +66,10 @@ public class HouseMediator : EventMediator
         view.ClearAlertTimer();
 
         dispatcher.RemoveListener(EventId.HOUSE_STATE_UPDATED, OnHouseStateUpdated);
+        dispatcher.RemoveListener(EventId.ALERT_START_ALERT, OnAlertStarted);
 
         view.onStart -= OnStart;
+        view.onVehicleTouched -= OnVehicleTouched;
         view.onAlertTimerFinished -= OnAlertTimerFinished;
         view.onReadyToLoadMission -= OnReadyToLoadMission;
         view.onSwitchBackgroundMusic -= OnSwitchBackgroundMusic;
@@ -140,6 +144,26 @@ public class HouseMediator : EventMediator
     private void StartAlert()
     {
         dispatcher.Dispatch(EventId.ALERT_START_ALERT);
+    }
+
+    /// <summary>
+    /// The raised alert stops the search and takes the camera to the alert; a vehicle touched
+    /// from then on answers it and launches the mission.
+    /// </summary>
+    private void OnAlertStarted()
+    {
+        house.state = House.State.AlertAccepted;
+        dispatcher.Dispatch(EventId.HOUSE_STATE_UPDATED);
+    }
+
+    private void OnVehicleTouched(MissionVehicleId vehicle)
+    {
+        if (house.state == House.State.AlertAccepted)
+        {
+            mission.selectedVehicle = vehicle;
+            house.state = House.State.ReadyForMissionLaunch;
+            dispatcher.Dispatch(EventId.HOUSE_STATE_UPDATED);
+        }
     }
 
     private void StartAlertAfterPopupClosed()

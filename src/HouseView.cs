@@ -17,6 +17,7 @@ public class HouseView : View {
 	public event Action onReadyToLoadMission = delegate {};
 	public event Action onSwitchBackgroundMusic = delegate {};
 	public event Action onShowIAPPopUp = delegate{};
+	public event Action<MissionVehicleId> onVehicleTouched = delegate {};
 
 	[Serializable]
 	public class VehicleDriverData {
@@ -97,6 +98,13 @@ public class HouseView : View {
 
 	public void OnHome () {
 		onHomeButtonPressed();
+	}
+
+	/// <summary>
+	/// Wired to each vehicle's touch; the player picks the vehicle that answers the alert.
+	/// </summary>
+	public void OnVehicleTouched (HouseVehicleController vehicle) {
+		onVehicleTouched(vehicles.Find(obj => obj.vehicle == vehicle).id);
 	}
 
 	public void OnSwitchBackgroundMusic () {

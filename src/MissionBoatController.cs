@@ -130,9 +130,9 @@ public class MissionBoatController : MonoBehaviour {
     AudioId GetAlarmAudioId() {
         string lang = Language.Instance().currentLanguage;
         if( AudioIdHelper.UseEuropeanSound(lang) ) {
-            return AudioId.MissionCarAlarmEuro;
+            return AudioId.BoatAlarmEU;
         }
-        return AudioId.MissionCarAlarm;
+        return AudioId.BoatAlarmUS;
     }
 
     private void SetMotorSpeed(float speedValue) {

@@ -214,7 +214,7 @@ public class MissionHeliController : MissionVehicleController
 
     private AudioId GetAlarmAudioId()
     {
-        return Language.Instance().currentLanguage.UseEuropeanSound() ? AudioId.EuHelicopterAlarm1 : AudioId.UsHelicopterAlarm1;
+        return Language.Instance().currentLanguage.UseEuropeanSound() ? AudioId.HelicopterAlarmEU : AudioId.HelicopterAlarm;
     }
 
     /// <summary>

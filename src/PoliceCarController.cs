@@ -169,7 +169,7 @@ public class PoliceCarController : MissionVehicleController
 
     private AudioId GetAlarmAudioId()
     {
-        return Language.Instance().currentLanguage.UseEuropeanSound() ? AudioId.EuPoliceAlarm1 : AudioId.UsPoliceAlarm1;
+        return Language.Instance().currentLanguage.UseEuropeanSound() ? AudioId.TruckAlarmEU : AudioId.TruckAlarm;
     }
 
     /// <summary>

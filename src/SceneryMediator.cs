@@ -15,7 +15,7 @@ public class SceneryMediator : EventMediator
         base.OnRegister();
 
         // Unknown means no scenery was chosen, so the view keeps whatever it already has.
-        if(mission.selectedScenery != SceneryId.Unknown)
+        if(mission.selectedScenery != SceneryId.None)
         {
             view.Setup(mission.selectedScenery);
         }

@@ -23,8 +23,8 @@ public class ShopMediator : UIScreenMediator
   protected override UIScreenView view => iapView;
 
   /// <summary>
-  /// Starts false and is only set true by OnCancel, OnPurchaseFail or OnRestoreFail, so buy,
-  /// restore and close are ignored until one of those callbacks has run.
+  /// Starts false and is set true by Show, OnCancel, OnPurchaseFail or OnRestoreFail; a buy clears
+  /// it until the store answers.
   /// </summary>
   private bool _acceptingInput = false;
 
@@ -85,10 +85,14 @@ public class ShopMediator : UIScreenMediator
   }
 
   /// <summary>
-  /// Left empty on purpose, which skips the base state change and view.Show for this screen.
+  /// Counts the shop as an open popup, lets the back button close it and gives input back.
   /// </summary>
   protected override void Show()
   {
+    uiState.AddActivePopup();
+    uiState.AddBackButtonAction(BACK_BUTTON_ACTION_ID, OnClose);
+    _acceptingInput = true;
+    base.Show();
   }
 
   protected override void Hide()

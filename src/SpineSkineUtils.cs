@@ -10,7 +10,7 @@ using Spine.Unity;
 
 public static class SpineSkineUtils
 {
-    public static void SetCharacterSkin(Skeleton skeleton, CharacterSkinData data)
+    public static void SetCharacterSkin(this Skeleton skeleton, CharacterSkinData data)
     {
         SetCharacterSkin(skeleton, data.id);
     }
@@ -33,7 +33,7 @@ public static class SpineSkineUtils
         skeleton.SetSkin(mergedSkins);
     }
 
-    public static void SetCharacterSkin(Skeleton skeleton, CharacterId id)
+    public static void SetCharacterSkin(this Skeleton skeleton, CharacterId id)
     {
         var characterSkin = skeleton.data.FindSkin(GetCharacterSkinString(id));
         var mergedSkins = characterSkin;

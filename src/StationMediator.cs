@@ -187,7 +187,7 @@ public class StationMediator : EventMediator {
 
 		// The gangster and its car are kept across missions unless none is chosen yet or a new
 		// spawn was requested.
-		if (mission.selectedMissionGangster == MissionGangsterId.None || mission.shouldSpawnNewGangster) { 
+		if (mission.selectedMissionGangster == CharacterId.None || mission.shouldSpawnNewGangster) { 
 			mission.selectedMissionGangster = mission.availableGangsters.GetNextRandom();
 			mission.selectedGangsterCar = mission.availableGangsterCars.GetNextRandom();
 			mission.shouldSpawnNewGangster = false;

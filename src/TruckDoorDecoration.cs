@@ -45,8 +45,8 @@ public class TruckDoorDecoration : MonoBehaviour
 
         Singleton.Get<AudioService>()
                 .PlayEffect(_state == State.Opening
-                        ? AudioId.TruckDoorOpenSound
-                        : AudioId.TruckDoorCloseSound);
+                        ? AudioId.TruckDoorOpen
+                        : AudioId.TruckDoorClose);
 
         // The state settles after a fixed half second rather than when the animation ends.
         yield return new WaitForSeconds(0.5f);

@@ -45,9 +45,20 @@ public class UpdatedPurchasedPackages : EventCommand
             
             foreach (var unlockId in package.unlockedIds)
             {
+                // Rooms come from the config locked on every start, so owned ones are opened again.
+                bool isRoom = configuration.hiddenObject.rooms.ContainsKey(unlockId);
+                if (isRoom)
+                {
+                    configuration.hiddenObject.rooms[unlockId].unlocked = true;
+                }
+
                 if (!userState.purchases.unlockedIds.Contains(unlockId))
                 {
                     userState.purchases.unlockedIds.Add(unlockId);
+                    if (isRoom)
+                    {
+                        house.roomsToUnveil.Add(unlockId);
+                    }
                     Debug.LogFormat("[UpdatedPurchasedPackages] Updating package={0} id={1}", packageId, unlockId);
                     didUpdateUserState = true;
                 }

@@ -11,7 +11,6 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 
-using Shared;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2,9 +2,17 @@
 namespace UnityEngine
 {
     /// <summary>
-    /// There is no simulation, so a contact carries nothing the game reads yet.
+    /// There is no simulation, so a contact names only the other side.
     /// </summary>
     public class Collision2D
     {
+        internal Collision2D(Collider2D other)
+        {
+            collider = other;
+        }
+
+        public Collider2D collider { get; }
+
+        public GameObject gameObject => collider.gameObject;
     }
 }

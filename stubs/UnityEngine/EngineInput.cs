@@ -1,4 +1,4 @@
-// Plain engine stand-in (not Unity's code): the host's side of the device: screen size, touches and pointer events.
+// Plain engine stand-in (not Unity's code): the host's side of the device: screen size, touches, mouse and pointer events.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,6 +12,8 @@ namespace UnityEngine
         public const int DefaultScreenHeight = 1080;
 
         private static readonly List<KeyCode> pressedKeys = new List<KeyCode>();
+        private static readonly List<int> pressedMouseButtons = new List<int>();
+        private static readonly List<string> pressedButtons = new List<string>();
 
         /// <summary>
         /// The key goes down in the next frame and is up again after it.
@@ -19,6 +21,14 @@ namespace UnityEngine
         public static void PressKey(KeyCode key)
         {
             pressedKeys.Add(key);
+        }
+
+        /// <summary>
+        /// The virtual button (e.g. "Jump") goes down in the next frame and is up again after it.
+        /// </summary>
+        public static void PressButton(string buttonName)
+        {
+            pressedButtons.Add(buttonName);
         }
 
         /// <summary>
@@ -38,6 +48,22 @@ namespace UnityEngine
         {
             Input.touches.Clear();
             Input.touches.AddRange(touches);
+        }
+
+        /// <summary>
+        /// Where the mouse is from now on, in screen pixels.
+        /// </summary>
+        public static void SetMousePosition(Vector3 position)
+        {
+            Input.mousePosition = position;
+        }
+
+        /// <summary>
+        /// The button goes down in the next frame and is up again after it.
+        /// </summary>
+        public static void PressMouseButton(int button)
+        {
+            pressedMouseButtons.Add(button);
         }
 
         /// <summary>
@@ -97,6 +123,11 @@ namespace UnityEngine
             Input.keysDown.Clear();
             SetScreenSize(DefaultScreenWidth, DefaultScreenHeight);
             Input.touches.Clear();
+            Input.mousePosition = Vector3.zero;
+            pressedMouseButtons.Clear();
+            Input.mouseButtonsDown.Clear();
+            pressedButtons.Clear();
+            Input.buttonsDown.Clear();
         }
 
         /// <summary>
@@ -107,6 +138,12 @@ namespace UnityEngine
             Input.keysDown.Clear();
             Input.keysDown.UnionWith(pressedKeys);
             pressedKeys.Clear();
+            Input.mouseButtonsDown.Clear();
+            Input.mouseButtonsDown.UnionWith(pressedMouseButtons);
+            pressedMouseButtons.Clear();
+            Input.buttonsDown.Clear();
+            Input.buttonsDown.UnionWith(pressedButtons);
+            pressedButtons.Clear();
         }
     }
 }

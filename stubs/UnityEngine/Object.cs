@@ -85,6 +85,15 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// The object's root leaves its scene: unloading a scene no longer destroys it.
+        /// </summary>
+        public static void DontDestroyOnLoad(Object target)
+        {
+            var go = target is Component component ? component.gameObject : target as GameObject;
+            go.transform.root.gameObject.sceneHandle = -1;
+        }
+
         // ------------------------------------------------------------------
         // Instantiate
         // ------------------------------------------------------------------

@@ -9,5 +9,10 @@ namespace UnityEngine
         public int sortingOrder { get; set; }
 
         public string sortingLayerName { get; set; } = "Default";
+
+        /// <summary>
+        /// Off hides what it draws; its object's scripts keep running.
+        /// </summary>
+        public bool enabled { get; set; } = true;
     }
 }

@@ -123,6 +123,11 @@ namespace UnityEngine
             return Unscale(Quaternion.Inverse(localRotation) * inParent, localScale);
         }
 
+        public Vector3 InverseTransformVector(float x, float y, float z)
+        {
+            return InverseTransformVector(new Vector3(x, y, z));
+        }
+
         private static Vector3 Scale(Vector3 a, Vector3 b)
         {
             return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);

@@ -1,6 +1,7 @@
 // Billing stand-in (not Unity IAP's code): the store is not reachable here, so initialisation
-// always fails with PurchasingUnavailable and nothing is ever paid. The types keep Unity IAP's
-// shape so the game's PurchaseService runs unchanged.
+// fails with PurchasingUnavailable and nothing is ever paid. Only a test may set `paid`: then the
+// store opens and every purchase goes through. The types keep Unity IAP's shape so the game's
+// PurchaseService runs unchanged.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -152,14 +153,42 @@ namespace UnityEngine.Purchasing
 
     public static class UnityPurchasing
     {
+        /// <summary>
+        /// Off by default; set by test code only, the game never touches it.
+        /// </summary>
+        public static bool paid;
+
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
+            if (paid)
+            {
+                listener.OnInitialized(new PaidStore(listener, builder.productIds), null);
+                return;
+            }
             Debug.LogFormat("[UnityPurchasing] No store available for {0} products", builder.productIds.Count);
             listener.OnInitializeFailed(InitializationFailureReason.PurchasingUnavailable);
         }
 
         public static void ClearTransactionLog()
         {
+        }
+    }
+
+    internal class PaidStore : IStoreController
+    {
+        private readonly IStoreListener listener;
+
+        public PaidStore(IStoreListener listener, List<string> productIds)
+        {
+            this.listener = listener;
+            products = new ProductCollection(productIds.Select(id => new Product(new ProductDefinition(id), new ProductMetadata("0.99"), false)).ToArray());
+        }
+
+        public ProductCollection products { get; }
+
+        public void InitiatePurchase(string productId)
+        {
+            listener.ProcessPurchase(new PurchaseEventArgs(products.WithID(productId)));
         }
     }
 }
