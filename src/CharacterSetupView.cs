@@ -13,8 +13,8 @@ public class CharacterSetupView : View
     /// </summary>
     protected override void Awake()
     {
-        base.Awake();
         roomId = GetComponent<RoomId>().id;
+        base.Awake();
     }
 
     public void SetSkin(CharacterSkinData data)

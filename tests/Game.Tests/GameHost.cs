@@ -32,6 +32,8 @@ public static class GameHost
         Engine.Reset(folder);
         Singleton.ResetAll();
         ReviewState.appVersionReviewed = null;
+        UnityEngine.Purchasing.UnityPurchasing.paid = false;
+        Language.OnLanguageChanged = null;
         beforeStart?.Invoke();
 
         new GameObject("Context").AddComponent<GameContextView>();
