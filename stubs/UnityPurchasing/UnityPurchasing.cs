@@ -1,7 +1,7 @@
 // Billing stand-in (not Unity IAP's code): the store is not reachable here, so initialisation
-// fails with PurchasingUnavailable and nothing is ever paid. Only a test may set `paid`: then the
-// store opens and every purchase goes through. The types keep Unity IAP's shape so the game's
-// PurchaseService runs unchanged.
+// fails with PurchasingUnavailable and nothing is ever paid. Only a test may hand in a store of its
+// own through `openStore`. The types keep Unity IAP's shape so the game's PurchaseService runs
+// unchanged.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -154,15 +154,15 @@ namespace UnityEngine.Purchasing
     public static class UnityPurchasing
     {
         /// <summary>
-        /// Off by default; set by test code only, the game never touches it.
+        /// None here; only test code sets it, the game never touches it.
         /// </summary>
-        public static bool paid;
+        public static System.Func<IStoreListener, List<string>, IStoreController> openStore;
 
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
-            if (paid)
+            if (openStore != null)
             {
-                listener.OnInitialized(new PaidStore(listener, builder.productIds), null);
+                listener.OnInitialized(openStore(listener, builder.productIds), null);
                 return;
             }
             Debug.LogFormat("[UnityPurchasing] No store available for {0} products", builder.productIds.Count);
@@ -171,24 +171,6 @@ namespace UnityEngine.Purchasing
 
         public static void ClearTransactionLog()
         {
-        }
-    }
-
-    internal class PaidStore : IStoreController
-    {
-        private readonly IStoreListener listener;
-
-        public PaidStore(IStoreListener listener, List<string> productIds)
-        {
-            this.listener = listener;
-            products = new ProductCollection(productIds.Select(id => new Product(new ProductDefinition(id), new ProductMetadata("0.99"), false)).ToArray());
-        }
-
-        public ProductCollection products { get; }
-
-        public void InitiatePurchase(string productId)
-        {
-            listener.ProcessPurchase(new PurchaseEventArgs(products.WithID(productId)));
         }
     }
 }

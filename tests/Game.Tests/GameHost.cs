@@ -32,7 +32,7 @@ public static class GameHost
         Engine.Reset(folder);
         Singleton.ResetAll();
         ReviewState.appVersionReviewed = null;
-        UnityEngine.Purchasing.UnityPurchasing.paid = false;
+        UnityEngine.Purchasing.UnityPurchasing.openStore = null;
         Language.OnLanguageChanged = null;
         beforeStart?.Invoke();
 

@@ -456,7 +456,7 @@ public class ScreensTests
     [Fact]
     public void PaidBuyAddsThePackageAndGoesToTheStation()
     {
-        StartAtHome(beforeStart: () => UnityPurchasing.paid = true);
+        StartAtHome(beforeStart: () => UnityPurchasing.openStore = (listener, productIds) => new PaidStore(listener, productIds));
         home.OnOpenIAP();
         Engine.Run(0.8f);
 
@@ -504,5 +504,26 @@ public class ScreensTests
         Engine.Quit();
         GameHost.Start(folder);
         Assert.Equal(1, GameHost.Get<UserState>().gameStarts);
+    }
+}
+
+/// <summary>
+/// A store that takes every purchase: the tests' own, for the paid path.
+/// </summary>
+public class PaidStore : IStoreController
+{
+    private readonly IStoreListener listener;
+
+    public PaidStore(IStoreListener listener, List<string> productIds)
+    {
+        this.listener = listener;
+        products = new ProductCollection(productIds.Select(id => new Product(new ProductDefinition(id), new ProductMetadata("0.99"), false)).ToArray());
+    }
+
+    public ProductCollection products { get; }
+
+    public void InitiatePurchase(string productId)
+    {
+        listener.ProcessPurchase(new PurchaseEventArgs(products.WithID(productId)));
     }
 }
