@@ -93,7 +93,18 @@ namespace DG.Tweening
                     tween.active = false;
                     continue;
                 }
-                tween.Goto(tween.position + deltaTime);
+                try
+                {
+                    tween.Goto(tween.position + deltaTime);
+                }
+                catch (Exception ex)
+                {
+                    // As DOTween's safe mode does: a failing tween (a null target, say) is dropped
+                    // and the other tweens go on.
+                    Debug.LogException(ex);
+                    tween.active = false;
+                    continue;
+                }
                 if (tween.isComplete)
                 {
                     tween.isPlaying = false;

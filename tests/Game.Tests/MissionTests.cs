@@ -565,6 +565,57 @@ public class MissionTests
     // Patrol tutorial and mission finished
     // ------------------------------------------------------------------
     [Fact]
+    public void OfficerRunsIntoTheMansionAndTheSpotTheBurglarSceneFollows()
+    {
+        ToSpotTheBurglarAnimation run = null;
+        StartGame(("Patrol", () => PlaceLocation<AnimationMissionLocation>("mansion", location =>
+        {
+            location.continueMission = true;
+            location.continueMissionSceneId = "SpotTheBurglar";
+            location.missionAnimation = run = location.gameObject.AddComponent<ToSpotTheBurglarAnimation>();
+            run.policeCarController = car;
+            run.policeOfficerSkeletonAnimation = Hidden(root, "Officer").AddComponent<SkeletonAnimation>();
+            run.movementEndPosition = Add<Transform>(root);
+            run.movementEndPosition.position = new Vector3(8, 0, 0);
+        })));
+        Load("Patrol");
+
+        Arrive(view.selectedLocation);
+        Engine.Run(2.5f);
+        Assert.Equal("run", run.policeOfficerSkeletonAnimation.AnimationName);
+        Engine.Run(3.5f);
+        Assert.Equal("run-rear", run.policeOfficerSkeletonAnimation.AnimationName);
+        Assert.True(SceneManager.GetSceneByName("SpotTheBurglar").isLoaded);
+    }
+
+    [Fact]
+    public void CrookRunsOffAndTheChaseOnFootFollows()
+    {
+        ToChaseOnFootAnimation run = null;
+        StartGame(("Patrol", () => PlaceLocation<AnimationMissionLocation>("alley", location =>
+        {
+            location.continueMission = true;
+            location.continueMissionSceneId = "ChaseOnFoot";
+            location.missionAnimation = run = location.gameObject.AddComponent<ToChaseOnFootAnimation>();
+            run.policeCarController = car;
+            run.policeOfficerSkeletonAnimation = Hidden(root, "Officer").AddComponent<SkeletonAnimation>();
+            run.gangster = Add<GangsterMissionView>(root);
+            run.gangster.characterSpineSkeletonController = run.gangster.gameObject.AddComponent<CharacterSpineSkeletonController>();
+            run.gangster.characterSpineSkeletonController.skeletons.Add(new CharacterSpineSkeletonController.GenderSkeletonData { type = AtlasTypeId.RegularCrookMale, skeletonAnimation = Add<SkeletonAnimation>(root) });
+            run.movementEndPosition = Add<Transform>(root);
+            run.movementEndPosition.position = new Vector3(8, 0, 0);
+        })));
+        GameHost.Get<Mission>().selectedMissionGangster = CharacterId.Guy;
+        Load("Patrol");
+
+        Arrive(view.selectedLocation);
+        Engine.Run(0.1f);
+        Assert.Equal("lootrun-frontal", run.gangster.skeletonAnimation.AnimationName);
+        Engine.Run(8f);
+        Assert.True(SceneManager.GetSceneByName("ChaseOnFoot").isLoaded);
+    }
+
+    [Fact]
     public void TutorialPatrolEndsInTheCelebrationAndATapReturnsToTheStation()
     {
         StartGame(("TutorialPatrol", () => PlaceLocation<AnimationMissionLocation>("park")));
