@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Spine.Unity;
 using strange.extensions.context.impl;
 using UnityEngine;
 using Xunit;
@@ -48,4 +49,24 @@ public static class GameHost
     }
 
     public static string SavedProfile => PlayerPrefs.GetString("user_state");
+
+    /// <summary>
+    /// Scene 02_PersistentUI's transition screen, which covers every scene switch.
+    /// </summary>
+    public static UITransitionView PlaceTransition()
+    {
+        var go = new GameObject("Transition");
+        go.SetActive(false);
+        var transition = go.AddComponent<UITransitionView>();
+        transition.canvasGroup = go.AddComponent<CanvasGroup>();
+        transition.spineAnimation = go.AddComponent<SkeletonGraphic>();
+        transition.content = new GameObject("Content");
+        transition.content.transform.SetParent(go.transform);
+        transition.content.SetActive(false);
+        transition.badge = new GameObject("Badge");
+        transition.badge.transform.SetParent(go.transform);
+        transition.badge.AddComponent<CanvasGroup>();
+        go.SetActive(true);
+        return transition;
+    }
 }

@@ -264,22 +264,6 @@ public class HouseTests
         slot.SetActive(true);
     }
 
-    private static void AddTransition()
-    {
-        Engine.SetSceneContent("02_PersistentUI", () =>
-        {
-            var go = new GameObject("UI Transition");
-            go.SetActive(false);
-            var transition = go.AddComponent<UITransitionView>();
-            transition.canvasGroup = go.AddComponent<CanvasGroup>();
-            transition.spineAnimation = go.AddComponent<SkeletonGraphic>();
-            transition.content = Child(go, "Content");
-            transition.badge = Child(go, "Badge");
-            transition.badge.AddComponent<CanvasGroup>();
-            go.SetActive(true);
-        });
-    }
-
     /// <summary>
     /// Starts the game with a saved profile, lets the configuration be changed, then loads the house
     /// in the station's place as Home does, recording the house events.
@@ -295,7 +279,7 @@ public class HouseTests
         House house = null;
         GameHost.Start(folder, () =>
         {
-            AddTransition();
+            Engine.SetSceneContent("02_PersistentUI", () => GameHost.PlaceTransition());
             AddPrefabs();
             Engine.SetSceneContent("Station", () => house = Build(tutorial, extra));
         });

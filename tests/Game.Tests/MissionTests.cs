@@ -58,7 +58,7 @@ public class MissionTests
             PlaceCarArt("Prefabs/Vehicles/PoliceCars/cruiser");
             PlaceCarArt("Prefabs/Vehicles/GangsterCars/truck");
             PlaceSceneryArt();
-            Engine.SetSceneContent("02_PersistentUI", PlaceTransition);
+            Engine.SetSceneContent("02_PersistentUI", () => GameHost.PlaceTransition());
             foreach (var each in scenes)
             {
                 Engine.SetSceneContent(each.scene, () => PlaceMissionScene(each.place));
@@ -70,18 +70,6 @@ public class MissionTests
     {
         SceneManager.LoadSceneAsync(scene, LoadSceneMode.Additive);
         Engine.Step(2);
-    }
-
-    private static void PlaceTransition()
-    {
-        var transition = new GameObject("Transition");
-        transition.SetActive(false);
-        var view = transition.AddComponent<UITransitionView>();
-        view.canvasGroup = transition.AddComponent<CanvasGroup>();
-        view.spineAnimation = transition.AddComponent<SkeletonGraphic>();
-        view.content = Hidden(transition.transform, "Content");
-        view.badge = Add<CanvasGroup>(transition.transform, "Badge").gameObject;
-        transition.SetActive(true);
     }
 
     /// <summary>

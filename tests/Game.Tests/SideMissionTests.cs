@@ -69,7 +69,7 @@ public class SideMissionTests
                 library.items.Add(new AudioLibrary.Item { id = id, clip = alarm });
             }
             Engine.AddResource("AudioLibrary", library.gameObject);
-            Engine.SetSceneContent("02_PersistentUI", PlaceTransition);
+            Engine.SetSceneContent("02_PersistentUI", () => transition = GameHost.PlaceTransition());
             Engine.SetSceneContent(scene, placeScene);
         });
     }
@@ -89,18 +89,6 @@ public class SideMissionTests
         Engine.Run(1.5f);
         Assert.True(SceneManager.GetSceneByName("Station").isLoaded);
         Assert.False(SceneManager.GetSceneByName(scene).isLoaded);
-    }
-
-    private void PlaceTransition()
-    {
-        var go = new GameObject("Transition");
-        go.SetActive(false);
-        transition = go.AddComponent<UITransitionView>();
-        transition.canvasGroup = go.AddComponent<CanvasGroup>();
-        transition.spineAnimation = go.AddComponent<SkeletonGraphic>();
-        transition.content = Hidden(go.transform, "Content");
-        transition.badge = Add<CanvasGroup>(go.transform, "Badge").gameObject;
-        go.SetActive(true);
     }
 
     /// <summary>

@@ -125,25 +125,6 @@ public class StationTests
     }
 
     /// <summary>
-    /// The persistent transition screen that covers every scene switch.
-    /// </summary>
-    private static void AddTransition()
-    {
-        Engine.SetSceneContent("02_PersistentUI", () =>
-        {
-            var go = new GameObject("UI Transition");
-            go.SetActive(false);
-            var transition = go.AddComponent<UITransitionView>();
-            transition.canvasGroup = go.AddComponent<CanvasGroup>();
-            transition.spineAnimation = go.AddComponent<SkeletonGraphic>();
-            transition.content = Child(go, "Content");
-            transition.badge = Child(go, "Badge");
-            transition.badge.AddComponent<CanvasGroup>();
-            go.SetActive(true);
-        });
-    }
-
-    /// <summary>
     /// Starts the game with the station's scene and car prefabs placed, lets the mission be set
     /// up, then loads the scene as Home does.
     /// </summary>
@@ -152,7 +133,7 @@ public class StationTests
         Station station = null;
         GameHost.Start(folder, () =>
         {
-            AddTransition();
+            Engine.SetSceneContent("02_PersistentUI", () => GameHost.PlaceTransition());
             foreach (PoliceCarId id in Enum.GetValues(typeof(PoliceCarId)))
             {
                 var prefab = new GameObject(id.ToString());
