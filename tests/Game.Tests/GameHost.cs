@@ -69,4 +69,19 @@ public static class GameHost
         go.SetActive(true);
         return transition;
     }
+
+    public static T Add<T>(Transform parent, string name = null) where T : Component
+    {
+        var go = new GameObject(name ?? typeof(T).Name);
+        go.transform.SetParent(parent, false);
+        return go.AddComponent<T>();
+    }
+
+    public static GameObject Hidden(Transform parent, string name)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent, false);
+        go.SetActive(false);
+        return go;
+    }
 }

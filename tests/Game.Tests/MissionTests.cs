@@ -6,6 +6,7 @@ using Spine.Unity;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static GameHost;
 
 /// <summary>
 /// Patrol missions: the mission scene's objects and the cars' and scenery's art placed as the host
@@ -22,21 +23,6 @@ public class MissionTests
     private FinishedMissionView finished;
     private PoliceCarDriverView driver;
     private Transform root;
-
-    private static T Add<T>(Transform parent, string name = null) where T : Component
-    {
-        var go = new GameObject(name ?? typeof(T).Name);
-        go.transform.SetParent(parent, false);
-        return go.AddComponent<T>();
-    }
-
-    private static GameObject Hidden(Transform parent, string name)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        go.SetActive(false);
-        return go;
-    }
 
     private static float Motor(WheelJoint2D[] joints) => joints[0].motor.motorSpeed;
 

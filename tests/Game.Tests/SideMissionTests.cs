@@ -12,6 +12,7 @@ using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static GameHost;
 
 /// <summary>
 /// The scenes the station and the patrol lead to (chase on foot, spot the burglar, the wanted
@@ -23,21 +24,6 @@ public class SideMissionTests
     private readonly string folder = GameHost.NewDataFolder();
     private readonly AudioClip alarm = AudioClip.Create("alarm", 44100, 1, 44100, false);
     private UITransitionView transition;
-
-    private static T Add<T>(Transform parent, string name = null) where T : Component
-    {
-        var go = new GameObject(name ?? typeof(T).Name);
-        go.transform.SetParent(parent, false);
-        return go.AddComponent<T>();
-    }
-
-    private static GameObject Hidden(Transform parent, string name)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        go.SetActive(false);
-        return go;
-    }
 
     private static Transform Root(string name)
     {
