@@ -77,6 +77,10 @@ public class CollectionsPopupView : View
 
     public void Show(bool highlightItem = false)
     {
+        // Reads the unlocked rooms again, so a room bought since Init is listed.
+        _rooms.Clear();
+        Init();
+
         content.SetActive(true);
 
         staffGuy.Skeleton.flipX = true;
@@ -87,8 +91,6 @@ public class CollectionsPopupView : View
 
         if (highlightItem)
         {
-            // IndexOf returns -1 when the current item's room is not in the list, and the indexing
-            // in InitContent then throws.
             _currentRoomId = _rooms.IndexOf(hiddenObjects.currentItem.roomId);
             InitContent(hiddenObjects.currentItem.id);
         }

@@ -14,7 +14,7 @@ public class SceneryMediator : EventMediator
     {
         base.OnRegister();
 
-        // Unknown means no scenery was chosen, so the view keeps whatever it already has.
+        // None means no scenery was chosen, so the view keeps whatever it already has.
         if(mission.selectedScenery != SceneryId.None)
         {
             view.Setup(mission.selectedScenery);

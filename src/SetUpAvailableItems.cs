@@ -2,6 +2,7 @@ using strange.extensions.command.impl;
 using strange.extensions.injector.api;
 using UnityEngine;
 using UnityEngine.UI;
+using DG.Tweening;
 using DorteTro.Shared.Extensions;
 
 /// <summary>

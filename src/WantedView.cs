@@ -4,7 +4,7 @@
  * index. OpenJalousie raises the shutter, then starts the Timer and fades in the match buttons.
  * OnMatchClicked compares the clicked number with the stored index: success shows the celebration,
  * while failure hides the poster and closes the shutter with Restart as its callback. When the
- * Timer runs out, it closes the shutter with Restart as well.
+ * Timer runs out, it only closes the shutter.
  */
 using System;
 using System.Collections;
@@ -152,8 +152,8 @@ public class WantedView : SOLLENEXBaseView
 			timeUsed++;
 		}
 
-		// A timeout starts a new round like a wrong pick, or no button would be left to go on.
-		CloseJalousie(Restart);
+		// No callback is passed, so no new round is set up here.
+		CloseJalousie(null);
 	}
 
 	void ShowSuccess()

@@ -118,7 +118,7 @@ public class HouseTests
 
     /// <summary>
     /// The house: camera and swipe, four rooms on two floors (reception and office below, op and
-    /// lab above), buttons, vehicles, sky, evidence room, item bar, collections and the search.
+    /// lab above), buttons, vehicles, sky, evidence room, item bar and the search.
     /// </summary>
     private static House Build(bool tutorial, Action<GameObject, House> extra)
     {
@@ -182,22 +182,6 @@ public class HouseTests
         itemUI.content = h.itemUI = Child(itemUI.gameObject, "Content");
         itemUI.image = Child(itemUI.gameObject, "Image").AddComponent<Image>();
 
-        h.collections = Child(root, "Collections").AddComponent<CollectionsPopupView>();
-        h.collections.content = h.popup = Child(h.collections.gameObject, "Content");
-        h.collections.main = Child(h.popup, "Main");
-        h.collections.row1 = Child(h.popup, "Row 1");
-        h.collections.row2 = Child(h.popup, "Row 2");
-        h.collections.levelUpCharacterShine = Child(h.popup, "Shine");
-        h.collections.staffGuy = Child(h.popup, "Staff").AddComponent<SkeletonGraphic>();
-        h.collections.skeletons = h.collections.gameObject.AddComponent<CharacterSpineSkeletonController>();
-        h.collections.skeletons.skeletons.Add(new CharacterSpineSkeletonController.GenderSkeletonData { type = AtlasTypeId.RegularCop, skeletonAnimationUI = h.collections.staffGuy });
-        for (int i = 0; i < 3; i++)
-        {
-            h.collections.badges.Add(Child(h.popup, "Badge " + i));
-            h.collections.frames.Add(Child(h.popup, "Frame " + i));
-            h.collections.frames[i].AddComponent<Image>();
-        }
-
         var viewObject = Child(root, "View");
         h.view = tutorial ? viewObject.AddComponent<TutorialHouseView>() : viewObject.AddComponent<HouseView>();
         h.view.cameraController = h.camera;
@@ -228,6 +212,32 @@ public class HouseTests
         root.SetActive(true);
         search.SetActive(true);
         return h;
+    }
+
+    /// <summary>
+    /// Scene 02_PersistentUI's collections popup, registered before the house is loaded.
+    /// </summary>
+    private static CollectionsPopupView PlaceCollections()
+    {
+        var root = new GameObject("Popups");
+        root.SetActive(false);
+        var collections = Child(root, "Collections").AddComponent<CollectionsPopupView>();
+        var popup = collections.content = Child(collections.gameObject, "Content");
+        collections.main = Child(popup, "Main");
+        collections.row1 = Child(popup, "Row 1");
+        collections.row2 = Child(popup, "Row 2");
+        collections.levelUpCharacterShine = Child(popup, "Shine");
+        collections.staffGuy = Child(popup, "Staff").AddComponent<SkeletonGraphic>();
+        collections.skeletons = collections.gameObject.AddComponent<CharacterSpineSkeletonController>();
+        collections.skeletons.skeletons.Add(new CharacterSpineSkeletonController.GenderSkeletonData { type = AtlasTypeId.RegularCop, skeletonAnimationUI = collections.staffGuy });
+        for (int i = 0; i < 3; i++)
+        {
+            collections.badges.Add(Child(popup, "Badge " + i));
+            collections.frames.Add(Child(popup, "Frame " + i));
+            collections.frames[i].AddComponent<Image>();
+        }
+        root.SetActive(true);
+        return collections;
     }
 
     /// <summary>
@@ -277,9 +287,14 @@ public class HouseTests
             GameHost.SaveProfile(folder, JsonMapper.ToJson(state));
         }
         House house = null;
+        CollectionsPopupView collections = null;
         GameHost.Start(folder, () =>
         {
-            Engine.SetSceneContent("02_PersistentUI", () => GameHost.PlaceTransition());
+            Engine.SetSceneContent("02_PersistentUI", () =>
+            {
+                GameHost.PlaceTransition();
+                collections = PlaceCollections();
+            });
             AddPrefabs();
             Engine.SetSceneContent("Station", () => house = Build(tutorial, extra));
         });
@@ -291,6 +306,8 @@ public class HouseTests
         }
         SceneManager.LoadSceneAsync("Station", LoadSceneMode.Additive);
         Engine.Step(2);
+        house.collections = collections;
+        house.popup = collections.content;
         return house;
     }
 
@@ -428,11 +445,13 @@ public class HouseTests
             unveiler.spineAnimation = Child(root, "Curtain Spine").AddComponent<SkeletonAnimation>();
             unveiler.onRoomUnveiled.AddListener(h.rooms["lab"].view.OnUnveiled);
         };
-        var lab = Load(extra: curtain, setup: configuration =>
+        var house = Load(extra: curtain, setup: configuration =>
         {
             GameHost.Get<Purchase>().packageToAdd = configuration.purchases.packages.Find(p => p.id == "valueRooms02");
             GameHost.Get<IEventDispatcher>().Dispatch(EventId.PURCHASE_ADD_PACKAGE);
-        }).rooms["lab"];
+            GameHost.Get<HiddenObjects>().itemHistory.AddRange(configuration.hiddenObject.items.Keys.Where(id => !id.StartsWith("lab")));
+        });
+        var lab = house.rooms["lab"];
         Assert.True(lab.go.activeSelf);
         Assert.True(lab.unveil.activeSelf);
         Assert.True(lab.locked.activeSelf);
@@ -443,6 +462,15 @@ public class HouseTests
         Assert.False(lab.unveil.activeSelf);
         Assert.True(lab.locked.activeSelf);
         Assert.Empty(GameHost.Get<global::House>().roomsToUnveil);
+
+        var item = GameHost.Get<HiddenObjects>().currentItem;
+        Assert.Equal("lab", item.roomId);
+        lab.asker.OnClick();
+        AskedLocation(house).OnTouched();
+        Engine.Step();
+        Assert.True(house.popup.activeSelf);
+        Assert.NotSame(item, GameHost.Get<HiddenObjects>().currentItem);
+        Assert.Equal(1, house.rooms[GameHost.Get<HiddenObjects>().currentItem.roomId].asker.itemContainer.transform.childCount);
 
         lab = Load(extra: curtain).rooms["lab"];
         Assert.True(lab.go.activeSelf);

@@ -438,7 +438,7 @@ public class SideMissionTests
     }
 
     [Fact]
-    public void ClockCountsDownBlinksRedAtTheEndAndTheTimeoutStartsANewRound()
+    public void ClockCountsDownBlinksRedAtTheEndAndTheTimeoutOnlyClosesTheShutter()
     {
         WantedView view = null;
         StartGame("Wanted", () => view = PlaceWanted());
@@ -456,8 +456,12 @@ public class SideMissionTests
         Assert.True(view.fillRed.gameObject.activeSelf);
         Engine.Run(2.1f);
         Assert.Equal(0f, view.jalousie.transform.position.y);
-        Assert.True(view.startButton.gameObject.activeSelf);
-        Assert.All(view.matchButtons, button => Assert.False(button.gameObject.activeSelf));
+        Assert.False(view.closeButton.gameObject.activeSelf);
+        Assert.False(view.startButton.gameObject.activeSelf);
+        Assert.All(view.matchButtons, button => Assert.True(button.gameObject.activeSelf));
+
+        view.OnMatchClicked(Wanted(view) + 1);
+        Assert.True(view.success.content.gameObject.activeSelf);
     }
 
     // ------------------------------------------------------------------
