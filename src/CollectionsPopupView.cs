@@ -96,8 +96,8 @@ public class CollectionsPopupView : View
         }
         else
         {
-            // Opens on the second unlocked room, so at least two rooms must be unlocked.
-            _currentRoomId = 1;
+            // Opens on the first unlocked room.
+            _currentRoomId = 0;
             InitContent(string.Empty);
         }
     }

@@ -40,6 +40,8 @@ public class CycleThroughAudioLoopsController : MonoBehaviour
     
     public void NextState()
     {
+        // A call from outside ends the wait for the loop that is left, so one wait runs at a time.
+        StopAllCoroutines();
         AudioService audioService = Singleton.Get<AudioService>();
         audioService.StopLoop(audioLoops[_currentIndex]);
         // The index wraps around: with three loops, index 2 advances to 0.

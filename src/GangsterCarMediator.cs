@@ -9,8 +9,7 @@ public class GangsterCarMediator : EventMediator {
 	public override void OnRegister() {
 		base.OnRegister();
 		this.view.onNewCarLoaded += this.HandleNewCarLoaded;
-		// The check is on the police car while the setup uses the gangster car.
-		if (this.mission.selectedPoliceCar != PoliceCarId.None) {
+		if (this.mission.selectedGangsterCar != GangsterCarId.None) {
 			view.Setup(this.mission.selectedGangsterCar);
 		}
 	}

@@ -47,7 +47,8 @@ public class GhostItemAskerController : ItemAskerController
     private void StartIdle(bool forceMove = false)
     {
         _shouldIdle = true;
-        StartCoroutine(IdleAnimation(forceMove));
+        // Started by name so that StopIdle can stop it with StopCoroutine("IdleAnimation").
+        StartCoroutine("IdleAnimation", forceMove);
     }
 
     private IEnumerator IdleAnimation(bool forceMove = false)
@@ -90,10 +91,10 @@ public class GhostItemAskerController : ItemAskerController
 
     private void StopIdle()
     {
-        // Clearing the flag makes the idle loop end after its current wait.
+        // The idle loop is stopped in its current wait; clearing the flag also ends it.
         _shouldIdle = false;
         _movementTween.Kill(false);
-        StopCoroutine("Idle");
+        StopCoroutine("IdleAnimation");
     }
 
     public override void AskForItem(HiddenObjectItem item)

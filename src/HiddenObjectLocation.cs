@@ -18,7 +18,7 @@ public class HiddenObjectLocation : MonoBehaviour
 
     public void SetItem(HiddenObjectItem newItem)
     {
-        // Only one item is held; any previous one is hidden and its component removed first.
+        // Only one item is held; any previous one is hidden and destroyed first.
         RemoveItem();
         SetDefaultItemActive(false);
 
@@ -37,7 +37,7 @@ public class HiddenObjectLocation : MonoBehaviour
         if (item != null)
         {
             item.gameObject.SetActive(false);
-            Destroy(item);
+            Destroy(item.gameObject);
             item = null;
         }
     }

@@ -38,8 +38,9 @@ public class HiddenObjectView : View
             }
 
             string roomId = roomGo.GetComponent<RoomId>().id;
-            // Every room with a controller gets this handler, locked rooms included; only unlocked
-            // rooms add locations.
+            // Every room with a controller gets this handler once, locked rooms included; only
+            // unlocked rooms add locations.
+            controller.onSearchStarted -= OnSearchStarted;
             controller.onSearchStarted += OnSearchStarted;
 
             if (RoomIsUnlocked(roomData, roomId))

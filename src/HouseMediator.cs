@@ -67,6 +67,7 @@ public class HouseMediator : EventMediator
 
         dispatcher.RemoveListener(EventId.HOUSE_STATE_UPDATED, OnHouseStateUpdated);
         dispatcher.RemoveListener(EventId.ALERT_START_ALERT, OnAlertStarted);
+        dispatcher.RemoveListener(EventId.UI_POPUP_STATUS_CHANGED, StartAlertAfterPopupClosed);
 
         view.onStart -= OnStart;
         view.onVehicleTouched -= OnVehicleTouched;

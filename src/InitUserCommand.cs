@@ -67,7 +67,7 @@ public class InitUserCommand : EventCommand
         }
 
         // create new user, if no user data loaded
-        if (userDataString == null)
+        if (string.IsNullOrEmpty(userDataString))
         {
             CreateNewUser();
         }

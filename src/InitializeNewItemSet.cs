@@ -35,8 +35,8 @@ public class InitializeNewItemSet : EventCommand {
         int total = 0;
 
         // sum holds running totals. Example: weights 5, 3 and 2 give sums 5, 8 and 10 with total
-        // 10, and r = 6 finds the first sum above 6 at index 1. So the first draw picks each item
-        // with chance weight / 10.
+        // 10, and r = 6 finds the first sum above 6 at index 1. So each draw picks each remaining
+        // item with chance weight / total.
         var sum = new List<int>();
         var drawProbabilityPerItem = new List<int>();
         foreach (HiddenObjects.Item item in filteredItems) {
@@ -62,6 +62,11 @@ public class InitializeNewItemSet : EventCommand {
             hiddenObjects.currentItems.Add(item);
 
             total -= drawProbabilityPerItem[idx];
+            // The running totals after the drawn item drop by its weight, as if it had never been
+            // in the list.
+            for (int j = idx + 1; j < sum.Count; j++) {
+                sum[j] -= drawProbabilityPerItem[idx];
+            }
 
             filteredItems.RemoveAt(idx);
             sum.RemoveAt(idx);

@@ -23,7 +23,7 @@ public class LanguageHelper
             case SystemLanguage.Basque:
                 return "eu";
             case SystemLanguage.Belarusian:
-                return "by";
+                return "be";
             case SystemLanguage.Bulgarian:
                 return "bg";
             case SystemLanguage.Catalan:

@@ -87,7 +87,7 @@ public class MissionBoatController : MonoBehaviour {
 		if (speed == Speed.Zero) {
 			//#1 Get the time value to burn it down from our constant value.
 			//#2 Multiply with the double square factor of the speed ratio.
-            float factor = this.fastSpeed / this.wheelJoints[0].motor.motorSpeed;
+            float factor = this.wheelJoints[0].motor.motorSpeed / this.fastSpeed;
 			changeSpeedDuration *= factor * factor;
 		}
 		this._speedTween = DOTween.To(() => {

@@ -67,9 +67,8 @@ public class MissionHeliController : MissionVehicleController
     void Start()
     {
         Vector3 pos = hooverContainer.transform.localPosition;
-        // This value is never written back, so the start offset is whatever the scene has; the
-        // tween only sets the upper end.
         pos.y = -0.5f * hooverDistance;
+        hooverContainer.transform.localPosition = pos;
 
         _hoverSequence = DOTween.Sequence();
         _hoverSequence.Append(hooverContainer.transform.DOLocalMoveY(0.5f * hooverDistance, CHANGE_SPEED_DURATION).SetEase(Ease.InOutSine));
@@ -93,6 +92,7 @@ public class MissionHeliController : MissionVehicleController
 
     public override void LeaveMission()
     {
+        _state = State.Flying;
         spine.SetState(HeliSpineController.State.Start);
 
         SetSpeed(Speed.Normal);
@@ -132,8 +132,8 @@ public class MissionHeliController : MissionVehicleController
     /// </summary>
     public void MoveToMissionPosition()
     {
-        // Killing the hover here means a later FlySlow cannot play it again.
-        _hoverSequence.Kill();
+        // Pausing the hover here lets a later FlySlow play it again.
+        _hoverSequence.Pause();
 
         float factor = _currentSpeed / speedFast;
         float duration = factor * factor * STOP_FAST_DURATION;
@@ -152,6 +152,7 @@ public class MissionHeliController : MissionVehicleController
         });
 
         Singleton.Get<AudioService>().StopLoop(AudioId.HelicopterAccelerate);
+        Singleton.Get<AudioService>().StopLoop(GetAlarmAudioId());
     }
 
     public void StartMission()

@@ -94,13 +94,12 @@ public class MissionView : View
 
     public void StartTimer(float duration)
     {
-        StartCoroutine(Timer(duration));
+        // Started by name so that ClearTimer can stop it with StopCoroutine("Timer").
+        StartCoroutine("Timer", duration);
     }
 
     public void ClearTimer()
     {
-        // Stopping by name only stops coroutines started by name, so StartCoroutine(Timer(...))
-        // here is started by enumerator.
         StopCoroutine("Timer");
     }
 

@@ -62,7 +62,8 @@ public class MobController : MonoBehaviour
 
     public void CatchGangster()
     {
-        // A catch during a jump is deferred, and RunJump runs it once the last member has jumped.
+        // A catch during a jump or a stumble is deferred, and RunJump runs it once the last member
+        // has jumped, or Stumble once the group has closed up.
         if (!_canJump)
         {
             _shouldCatch = true;
@@ -165,6 +166,11 @@ public class MobController : MonoBehaviour
             {
                 member.MoveTo(targetX);
                 targetX = member.transform.position.x;
+            }
+            // A catch asked for during the stumble runs once the group has closed up.
+            if (_shouldCatch)
+            {
+                CatchGangster();
             }
         });
     }

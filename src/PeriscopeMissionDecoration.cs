@@ -9,7 +9,7 @@ public class PeriscopeMissionDecoration : MonoBehaviour
 
     /// <summary>
     /// Periscope starts yOffset below its placed position, rises back to it, idles, then sinks down
-    /// again; the loop restarts from the raised-then-lowered end.
+    /// to where it started, so each loop restarts from the lowered end.
     /// </summary>
     void Start()
     {
@@ -22,7 +22,7 @@ public class PeriscopeMissionDecoration : MonoBehaviour
 
         sequence.Append(transform.DOLocalMoveY(pos.y + yOffset, movementDuration).SetEase(Ease.InOutQuad))
             .AppendInterval(idleDuration)
-            .Append(transform.DOLocalMoveY(pos.y - yOffset, movementDuration).SetEase(Ease.InOutQuad))
+            .Append(transform.DOLocalMoveY(pos.y, movementDuration).SetEase(Ease.InOutQuad))
             .SetLoops(-1, LoopType.Restart);
     }
 }

@@ -111,14 +111,14 @@ public class PoliceCarController : MissionVehicleController
         }
 
         // Stopping takes longer the faster the car is going. With fastSpeed 500 and a current 500
-        // it takes 1.5 s; at 250 it takes 6 s.
+        // it takes 1.5 s; at 250 it takes 0.375 s.
         float duration = CHANGE_SPEED_DURATION;
 
         if(speedId == Speed.Zero)
         {
-            // Reads only the first joint and assumes every joint shares its speed. A current motor
-            // speed of zero gives an infinite factor.
-            float factor = fastSpeed / wheelJoints[0].motor.motorSpeed;
+            // Reads only the first joint and assumes every joint shares its speed. A car at rest
+            // stops at once.
+            float factor = wheelJoints[0].motor.motorSpeed / fastSpeed;
             duration *= factor * factor;
         }
 

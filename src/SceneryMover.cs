@@ -45,13 +45,14 @@ public class SceneryMover : MonoBehaviour {
 	}
 
 	public void StartMoving(bool animated) {
+        // A running stop is killed first, so its OnKill cannot undo this start.
+        if (_speedTween != null) {
+            _speedTween.Kill();
+        }
 		this._shouldMove = true;
 		if (animated) {
 			     // When animated the speed starts from zero, even if the strip is already moving.
 			     this._currentSpeed = 0;
-            if (_speedTween != null) {
-                _speedTween.Kill();
-            }
 			this._speedTween = DOTween.To(() => {
 				return this._currentSpeed;
 			}, (newValue) => {
@@ -67,8 +68,8 @@ public class SceneryMover : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Motion continues until the animated stop completes or is killed, so a fresh StartMoving,
-	/// which kills the tween, first sets _shouldMove back to true.
+	/// Motion continues until the animated stop completes or is killed; a fresh StartMoving kills
+	/// the tween and then sets _shouldMove back to true.
 	/// </summary>
 	public void StopMoving(bool animated) {
 		if (animated) {

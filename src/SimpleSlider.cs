@@ -57,15 +57,14 @@ public class SimpleSlider : MonoBehaviour
 
     void Start()
     {
-        // range is only computed here. Setters called before Start use 1, and later changes to min
-        // or max leave range unchanged.
         range = max - min;
     }
 
     void UpdateImages()
     {
-        // Example: barHeight 100, range 1 and val 0.25 give -75, and val 1 gives 0.
-        float targetY = -barHeight + barHeight * (val / range);
+        range = max - min;
+        // Example: barHeight 100, min 0, max 1 and val 0.25 give -75, and val 1 gives 0.
+        float targetY = -barHeight + barHeight * ((val - min) / range);
         mask.transform.DOLocalMoveY(targetY, 0.5f).SetEase(Ease.OutSine);
     }
 }

@@ -1,6 +1,7 @@
 /*
  * Builds and applies Spine skins for characters, vehicles and drivers. It looks up named skins in
- * the skeleton data, copies attachments from extra skins into a base skin, then calls SetSkin.
+ * the skeleton data, copies a base skin and the attachments of extra skins into a new skin, then
+ * calls SetSkin.
  * Skin names come from enum values: "char" plus the character's skin string, a loot skin string,
  * and uniform and gender codes for drivers. MergeSkins is the shared step; a later merge
  * overwrites attachments with the same key, so the order of merges decides which skin wins.
@@ -16,13 +17,15 @@ public static class SpineSkineUtils
     }
 
     /// <summary>
-    /// The character skin is the base. The loot skin is merged only when a loot type is set, and
-    /// its attachments replace the character's wherever both use the same key.
+    /// The character skin is the base, copied into a new skin so the skeleton data's skins stay as
+    /// they are. The loot skin is merged only when a loot type is set, and its attachments replace
+    /// the character's wherever both use the same key.
     /// </summary>
     public static void SetVehicleSkin(Skeleton skeleton, VehicleSkinData data)
     {
         var characterSkin = skeleton.data.FindSkin(GetCharacterSkinString(data.characterId));
-        var mergedSkins = characterSkin;
+        var mergedSkins = new Skin(characterSkin.Name);
+        MergeSkins(characterSkin, mergedSkins);
 
         if (data.lootTypeId != LootTypeId.None)
         {
@@ -49,7 +52,8 @@ public static class SpineSkineUtils
     public static void SetDriverSkin(SkeletonAnimation skeletonAnimation, CharacterSkinData data, string baseSkinId)
     {
         var baseSkin = skeletonAnimation.skeleton.data.FindSkin(baseSkinId);
-        var mergedSkins = baseSkin;
+        var mergedSkins = new Skin(baseSkin.Name);
+        MergeSkins(baseSkin, mergedSkins);
 
         var uniformSkin = skeletonAnimation.skeleton.data.FindSkin(GetUniformId(data.uniform));
         MergeSkins(uniformSkin, mergedSkins);

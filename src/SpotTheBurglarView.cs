@@ -91,9 +91,18 @@ public class SpotTheBurglarView : SOLLENEXBaseView {
             var row = i / amountColumns;
 
             // Clearing Up and Right here drops links left from an earlier layout; Left and Down
-            // are cleared only where a new link replaces them.
+            // are cleared where a new link replaces them, or here in column 0 and row 0, which get
+            // none.
             cameraNode.RemoveConnections(CameraNode.Connection.Direction.Up);
             cameraNode.RemoveConnections(CameraNode.Connection.Direction.Right);
+            if (column == 0)
+            {
+                cameraNode.RemoveConnections(CameraNode.Connection.Direction.Left);
+            }
+            if (row == 0)
+            {
+                cameraNode.RemoveConnections(CameraNode.Connection.Direction.Down);
+            }
 
             // The last node of a row gets no Right link, so there is no wrap to the next row.
             if (i + 1 < cameraNodes.Count && column + 1 < amountColumns)

@@ -40,12 +40,13 @@ public class UITransitionMediator : EventMediator
 
   private void Show(IEvent payload)
   {
-    // State changes only in OnShown and OnHidden, so repeated Show calls during the animation are
-    // not blocked and restart it.
+    // The state follows the last request, so a Show during the hide animation is not dropped and
+    // repeated Show calls during the show animation are.
     if (_state == State.Shown)
     {
       return;
     }
+    _state = State.Shown;
 
     Debug.Log("[UITransitionMediator::Show] Showing UI transition");
     view.Show();
@@ -58,6 +59,7 @@ public class UITransitionMediator : EventMediator
     {
       return;
     }
+    _state = State.Hidden;
 
     Debug.Log("[UITransitionMediator::Hide] Hiding UI transition");
     view.Hide();
@@ -79,16 +81,17 @@ public class UITransitionMediator : EventMediator
   }
 
   /// <summary>
-  /// Runs after both show and hide finish. The action is invoked before it is cleared, so an action
-  /// that sets a new continueAction has it overwritten with null.
+  /// Runs after both show and hide finish. The action is cleared before it is invoked, so an action
+  /// may set a new continueAction for the next transition.
   /// </summary>
   private void ExecuteContinueAction()
   {
     Debug.Log("[UITransitionMediator::ExecuteContinueAction] Continue");
     if (uiState.continueAction != null)
     {
-      uiState.continueAction.Invoke();
+      System.Action continueAction = uiState.continueAction;
       uiState.continueAction = null;
+      continueAction.Invoke();
     }
   }
 }

@@ -73,7 +73,7 @@ public class VehicleIdleTouchDecoration : MonoBehaviour
         Reset();
     }
 
-    private void Destroy()
+    private void OnDestroy()
     {
         StopAllCoroutines();
         Reset();

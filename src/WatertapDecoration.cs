@@ -11,9 +11,8 @@ public class WatertapDecoration : MonoBehaviour
 
     private void Start()
     {
-        // The int Range excludes its upper bound, so with two states this always gives 0, the
-        // "idle" state.
-        index = Random.Range(0, states.Count - 1);
+        // The int Range excludes its upper bound, so either state can be the first.
+        index = Random.Range(0, states.Count);
         waterAnimation.state.SetAnimation(0, states[index], true);
     }
 

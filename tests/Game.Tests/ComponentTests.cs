@@ -92,9 +92,10 @@ public class ComponentTests
         truckDoor.OnTouched();
         Assert.Equal("TruckDoorOpen", Effect());
         vehicle.OnTouch();
+        var tapToggled = tap.waterAnimation.AnimationName == "on" ? "idle" : "on";
         tap.OnTouch();
         Engine.Step();
-        Assert.Equal(new[] { "roll-up", "alarm", "laugh", "on" }, new[] { truckDoor.spine, vehicle.spine, crook.skeletonAnimation, tap.waterAnimation }.Select(s => s.AnimationName));
+        Assert.Equal(new[] { "roll-up", "alarm", "laugh", tapToggled }, new[] { truckDoor.spine, vehicle.spine, crook.skeletonAnimation, tap.waterAnimation }.Select(s => s.AnimationName));
         Assert.Equal(new[] { "TruckAlarm" }, Loops());
         Assert.Equal(-2f, periscope.transform.localPosition.y, 1);
 
@@ -105,6 +106,15 @@ public class ComponentTests
         Assert.Equal(new[] { "idle", "idle" }, new[] { vehicle.spine, crook.skeletonAnimation }.Select(s => s.AnimationName));
         Assert.Equal(0f, periscope.transform.localPosition.y, 1);
         Assert.Single(buttons.items, item => item.activeSelf);
+
+        // Near the end of its loop the periscope sinks back to where it started, no lower.
+        Engine.Run(3.7f);
+        Assert.InRange(periscope.transform.localPosition.y, -2.01f, 0f);
+        vehicle.OnTouch();
+        Assert.Equal(new[] { "TruckAlarm" }, Loops());
+        Object.Destroy(vehicle.gameObject);
+        Engine.Step();
+        Assert.Empty(Loops());
     }
 
     // ------------------------
@@ -117,18 +127,22 @@ public class ComponentTests
         var clip = AudioClip.Create("clip", 44100, 1, 44100, false);
         Place<AudioClipPlayer>(p => { p.clip = clip; p.volume = 1f; p.playOnStart = true; });
         var alarm = Place<AudioIdPlayer>(p => { p.audioId = AudioId.TruckAlarm; p.playOnEnable = true; p.loop = true; });
-        Place<CycleThroughAudioLoopsController>(c => { c.audioLoops = new[] { AudioId.TruckDriving, AudioId.TruckAccelerate }; c.switchAutomatically = true; });
+        var cycle = Place<CycleThroughAudioLoopsController>(c => { c.audioLoops = new[] { AudioId.TruckDriving, AudioId.TruckAccelerate }; c.switchAutomatically = true; });
         Engine.Step();
         Assert.Equal("clip", Effect());
         var first = Loops().Single(name => name != "TruckAlarm");
 
+        // Switched from outside halfway through the first loop, the second plays its full second.
         alarm.gameObject.SetActive(false);
-        Engine.Run(1.1f);
+        Engine.Run(0.5f);
+        cycle.NextState();
+        Engine.Run(0.6f);
         Assert.Equal(new[] { first == "TruckDriving" ? "TruckAccelerate" : "TruckDriving" }, Loops());
 
         Place<BackgroundAudio>(b => { b.backgroundSounds = new List<AudioId> { AudioId.LightOn }; b.minWaitingTime = 1; b.maxWaitingTime = 2; });
         Engine.Run(1.1f);
         Assert.Equal("LightOn", Effect());
+        Assert.Equal(new[] { first }, Loops());
         Place<HomeRunningAnimationAudio>(h => { }).Play();
         Engine.Run(1.6f);
         Assert.Equal("UIHomeRunningAnimation", Effect());
@@ -263,6 +277,7 @@ public class ComponentTests
         var hero = Skeleton();
         var trail = Place<CharacterParticleToggle>(t => { t.AnimationName = "run"; t.gameObject.AddComponent<ParticleSystem>(); }, hero.transform).GetComponent<ParticleSystem>();
         var sparkle = Place<ToggleParticleSystem>(t => t.gameObject.AddComponent<ParticleSystem>());
+        var bar = Place<SimpleSlider>(s => { s.barHeight = 100; s.mask = new GameObject("Mask"); });
 
         uniforms.SetUniform(CharacterUniformId.Uniform2);
         rooms[0].ConnectTop(rooms[1]);
@@ -280,6 +295,40 @@ public class ComponentTests
         wheel.motor = new JointMotor2D { motorSpeed = -300f };
         Engine.Step();
         Assert.True(dust.emission.enabled);
+
+        // The range set after Start counts, and the bar fills from min: 2 of 1 to 3 is half.
+        bar.max = 3;
+        bar.min = 1;
+        bar.val = 2;
+        Engine.Run(0.6f);
+        Assert.Equal(-50f, bar.mask.transform.localPosition.y, 1);
+    }
+
+    // ------------------------
+    // Scenery strip
+    // ------------------------
+    [Fact]
+    public void SceneryStripMovesAgainWhenRestartedDuringItsStop()
+    {
+        GameHost.Start(folder);
+        var strip = Place<SceneryMover>(m =>
+        {
+            m.speed = 10;
+            m.autostart = true;
+            m.items = Enumerable.Range(0, 3).Select(i => Place<SceneryElement>(e => e.width = 10, m.transform)).ToList();
+        });
+        Engine.Step();
+
+        foreach (var animated in new[] { true, false })
+        {
+            strip.StopMoving(true);
+            Engine.Run(0.5f);
+            strip.StartMoving(animated);
+            Engine.Run(2.5f);
+            var before = strip.items.Select(item => item.transform.localPosition.x).ToArray();
+            Engine.Step();
+            Assert.NotEqual(before, strip.items.Select(item => item.transform.localPosition.x));
+        }
     }
 
     // ------------------------

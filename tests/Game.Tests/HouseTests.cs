@@ -515,6 +515,27 @@ public class HouseTests
     }
 
     [Fact]
+    public void EachDrawOfANewItemSetGivesEveryRemainingItemItsShare()
+    {
+        GameHost.Start(folder);
+        var hiddenObjects = GameHost.Get<HiddenObjects>();
+        GameHost.Get<Configuration>().hiddenObject.amountItemsSpawnMin = 2;
+        GameHost.Get<Configuration>().hiddenObject.amountItemsSpawnMax = 3;
+        hiddenObjects.itemHistory.Clear();
+        hiddenObjects.availableItems.Clear();
+        hiddenObjects.availableItems.AddRange(new[] { "reception_badge", "reception_phone", "reception_plant" }.Select(id => new HiddenObjects.Item { id = id, roomId = "reception" }));
+
+        // Two of three equal items are drawn, so the last one is in two sets of three.
+        int withLast = 0;
+        for (int i = 0; i < 1200; i++)
+        {
+            GameHost.Get<IEventDispatcher>().Dispatch(EventId.HO_INITIALIZE_NEW_ITEM_SET);
+            withLast += hiddenObjects.currentItems.Count(item => item.id == "reception_plant");
+        }
+        Assert.InRange(withLast, 700, 900);
+    }
+
+    [Fact]
     public void ItemsOnlyGoWhereTheyFitAndTheRestAreDropped()
     {
         var house = Load(extra: (root, h) =>
@@ -600,13 +621,13 @@ public class HouseTests
         GameHost.Get<IEventDispatcher>().Dispatch(EventId.OPEN_COLLECTION_POPUP);
         Engine.Step();
         Assert.True(house.popup.activeSelf);
-        Assert.Equal(1, house.collections.row1.GetComponentsInChildren<Toggle>().Count(t => t.isOn));
-        Assert.Equal("charPARKERy", house.collections.staffGuy.Skeleton.Skin.Name);
+        Assert.Equal(0, house.collections.row1.GetComponentsInChildren<Toggle>().Count(t => t.isOn));
+        Assert.Equal("charPAMx", house.collections.staffGuy.Skeleton.Skin.Name);
 
         house.collections.OnArrowRight();
         Engine.Run(0.5f);
-        Assert.Equal(0, house.collections.row1.GetComponentsInChildren<Toggle>().Count(t => t.isOn));
-        Assert.Equal("charPAULy", house.collections.staffGuy.Skeleton.Skin.Name);
+        Assert.Equal(1, house.collections.row1.GetComponentsInChildren<Toggle>().Count(t => t.isOn));
+        Assert.Equal("charPARKERy", house.collections.staffGuy.Skeleton.Skin.Name);
     }
 
     [Fact]

@@ -294,7 +294,9 @@ public class MissionTests
         Arrive(park);
         Assert.Equal("stand-driver", car.spineController.skeletonAnimation.AnimationName);
         Assert.False(car.touchTrigger.activeSelf);
-        Engine.Run(3.1f);
+        Engine.Run(1f);
+        Assert.Equal(0f, Motor(car.wheelJoints));
+        Engine.Run(2.1f);
         Assert.True(finished.content.activeSelf);
         Assert.False(park.blocker.activeSelf);
         Assert.Equal(1, JsonMapper.ToObject<UserState>(GameHost.SavedProfile).donuts);
@@ -411,10 +413,15 @@ public class MissionTests
             crash.movementEndPosition = Add<Transform>(root);
         })));
         GameHost.Get<Mission>().selectedMissionGangster = CharacterId.Gustav;
+        var crookArt = ((GameObject)Resources.Load("Prefabs/Vehicles/GangsterCars/truck")).GetComponentInChildren<SkeletonAnimation>().skeleton.Data;
+        crookArt.FindSkin("lootDonuts").Attachments["loot/bag"] = "donut bag";
         Load("Patrol");
 
         Arrive(view.selectedLocation);
         Assert.Equal("stand-empty", getaway.crookCarController.spineAnimation.AnimationName);
+        // The car wears the crook with his loot; the art's own crook skin stays without it.
+        Assert.Contains("loot/bag", getaway.crookCarController.spineAnimation.skeleton.Skin.Attachments.Keys);
+        Assert.Empty(crookArt.FindSkin(SpineSkineUtils.GetCharacterSkinString(CharacterId.Gustav)).Attachments);
         Engine.Run(2.8f);
         Assert.True(getaway.crookCarController.enabled);
         Assert.Equal("drive-regular", getaway.crookCarController.spineAnimation.AnimationName);

@@ -337,8 +337,11 @@ public class SideMissionTests
 
         Engine.Run(1.5f);
         Assert.Equal(members.Skip(1), view.mob.members);
+        view.mob.CatchGangster();
         Engine.Run(5f);
         Assert.False(members[0].gameObject.activeSelf);
+        // The catch asked for while the group closed up follows once it has.
+        Assert.Equal("catch", members[1].skeletonAnimation.AnimationName);
     }
 
     // ------------------------------------------------------------------
@@ -491,10 +494,24 @@ public class SideMissionTests
         var nozzle = heli.GetComponentInChildren<WaterController>().spawnPoint.transform;
         Assert.InRange(nozzle.childCount, 4, 7);
 
+        heli.OnTouch();
         heli.StopAtMission();
         Engine.Run(3f);
         Assert.Equal(heli.missionPosition.transform.position, container.position);
         Assert.Equal("stand-pilot", heli.spine.skeletonAnimation.AnimationName);
+        Assert.False(Playing(alarm));
+
+        // Leaving, it answers the touch again and hovers from -1 to 1 once more.
+        heli.LeaveMission();
+        heli.OnTouch();
+        Assert.True(Playing(alarm));
+        var heights = new List<float>();
+        for (int i = 0; i < 200; i++)
+        {
+            Engine.Step();
+            heights.Add(heli.hooverContainer.transform.localPosition.y);
+        }
+        Assert.True(heights.Min() < -0.95f && heights.Max() > 0.95f);
     }
 
     [Fact]
@@ -515,5 +532,10 @@ public class SideMissionTests
         Assert.Equal(-400f, boat.wheelJoints[0].motor.motorSpeed);
         Assert.Equal("off", boat.alarmLightSkeletonAnimation.AnimationName);
         Assert.False(Playing(alarm));
+
+        // From half speed the stop takes a quarter of the speed change.
+        boat.SetSpeed(MissionBoatController.Speed.Zero);
+        Engine.Run(0.4f);
+        Assert.Equal(0f, boat.wheelJoints[0].motor.motorSpeed);
     }
 }
