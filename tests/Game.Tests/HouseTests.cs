@@ -519,8 +519,10 @@ public class HouseTests
     {
         GameHost.Start(folder);
         var hiddenObjects = GameHost.Get<HiddenObjects>();
-        GameHost.Get<Configuration>().hiddenObject.amountItemsSpawnMin = 2;
-        GameHost.Get<Configuration>().hiddenObject.amountItemsSpawnMax = 3;
+        var dispatcher = GameHost.Get<IEventDispatcher>();
+        var settings = GameHost.Get<Configuration>().hiddenObject;
+        settings.amountItemsSpawnMin = 2;
+        settings.amountItemsSpawnMax = 3;
         hiddenObjects.itemHistory.Clear();
         hiddenObjects.availableItems.Clear();
         hiddenObjects.availableItems.AddRange(new[] { "reception_badge", "reception_phone", "reception_plant" }.Select(id => new HiddenObjects.Item { id = id, roomId = "reception" }));
@@ -529,7 +531,7 @@ public class HouseTests
         int withLast = 0;
         for (int i = 0; i < 1200; i++)
         {
-            GameHost.Get<IEventDispatcher>().Dispatch(EventId.HO_INITIALIZE_NEW_ITEM_SET);
+            dispatcher.Dispatch(EventId.HO_INITIALIZE_NEW_ITEM_SET);
             withLast += hiddenObjects.currentItems.Count(item => item.id == "reception_plant");
         }
         Assert.InRange(withLast, 700, 900);
