@@ -17,7 +17,7 @@ public class StationTests
     private readonly string folder = GameHost.NewDataFolder();
 
     /// <summary>
-    /// The parts of the station scene that its jobs touch.
+    /// The parts of the station scene that the tests use.
     /// </summary>
     private class Station
     {
