@@ -21,13 +21,13 @@ public class SetUpAvailableItems : EventCommand
     {
         Debug.Log("[SetupAvailableItems::Execute] Setting up available items ...");
 
-        var availableItems = configuration.hiddenObject.items;
+        var items = configuration.hiddenObject.items;
         var rooms = configuration.hiddenObject.rooms;
 
         // Cleared first so repeated runs never duplicate items.
         hiddenObjects.availableItems.Clear();
 
-        foreach (var item in availableItems.Values)
+        foreach (var item in items.Values)
         {
             // Items pointing at an unknown room id are skipped rather than throwing.
             if (rooms.ContainsKey(item.roomId) && rooms[item.roomId].unlocked)

@@ -53,20 +53,20 @@ public class ShopView : UIScreenView
   {
     foreach (IAPPackageView packageView in packageViews)
     {
-      var item = packageData.FindAll((obj) =>
+      var matchingPackages = packageData.FindAll((obj) =>
       {
         return obj.id == packageView.id;
       });
 
       // A view with no matching entry, or with duplicate entries, is skipped and keeps its earlier
       // state.
-      if (item.Count != 1)
+      if (matchingPackages.Count != 1)
       {
         Debug.LogErrorFormat("[IAPPopupView] Failed to find configuration for view id={0}", packageView.id);
         continue;
       }
 
-      packageView.SetUp(item[0]);
+      packageView.SetUp(matchingPackages[0]);
     }
   }
 

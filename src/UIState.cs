@@ -57,8 +57,8 @@ public class UIState
     {
         UnityEngine.Debug.LogWarning("[UIState:RemoveBackButtonAction " + id);
 
-        var lastItem = _backButtonActions.FindAll(obj => obj.Key == id);
-        foreach (var item in lastItem)
+        var matchingItems = _backButtonActions.FindAll(obj => obj.Key == id);
+        foreach (var item in matchingItems)
         {
             _backButtonActions.Remove(item);
         }
