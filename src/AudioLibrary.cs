@@ -20,9 +20,9 @@ public class AudioLibrary : MonoBehaviour
 
     private void Awake()
     {
-        foreach (var obj in this.subLibraries)
+        foreach (var subLibrary in this.subLibraries)
         {
-            AddItems(obj);
+            AddItems(subLibrary);
         }
     }
 
