@@ -33,8 +33,7 @@ public class BackgroundAudio : MonoBehaviour
             {
                 int randomIndex = Random.Range(0, backgroundSounds.Count);
                 Debug.Log("randomIndex: " + randomIndex);
-                AudioId backgroundSound = backgroundSounds[randomIndex];
-                Singleton.Get<AudioService>().PlayEffect(backgroundSound);
+                Singleton.Get<AudioService>().PlayEffect(backgroundSounds[randomIndex]);
             }
         }
     }

@@ -36,9 +36,8 @@ public class BannerModel
     public void Save()
     {
         Debug.LogFormat("[BannerModel::Save] Saving data with key = {0}", KEY);
-		string encodedModel = EncodeModelToString();
 
-        PlayerPrefs.SetString(KEY, encodedModel);
+        PlayerPrefs.SetString(KEY, EncodeModelToString());
         PlayerPrefs.Save();
     }
 

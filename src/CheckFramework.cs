@@ -11,8 +11,7 @@ public class CheckFramework : MonoBehaviour
     {
         for (int i = 0; i < SceneManager.sceneCount; ++i)
         {
-            var scene = SceneManager.GetSceneAt(i);
-            if (scene.name == "01_Init")
+            if (SceneManager.GetSceneAt(i).name == "01_Init")
                 return;
         }
 

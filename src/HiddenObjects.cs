@@ -23,14 +23,12 @@ public class HiddenObjects
         /// </summary>
         public static Item FromJson(LitJson.JsonData data)
         {
-            var result = new Item()
+            return new Item()
             {
                 id = (string) data["id"],
                 roomId = (string) data["roomId"],
                 size = (HiddenObjectSizeId) System.Enum.Parse(typeof(HiddenObjectSizeId), (string) data["size"]),
             };
-
-            return result;
         }
     }
 }

@@ -11,8 +11,7 @@ public class LanguageHelper
 {
     public static string Get2LetterISOCodeFromSystemLanguage()
     {
-        SystemLanguage deviceLanguage = Application.systemLanguage;
-        switch (deviceLanguage)
+        switch (Application.systemLanguage)
         {
             // Codes outside supportedLanguages, such as "af", are still returned by this method;
             // only SetCurrent replaces them.
