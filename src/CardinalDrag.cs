@@ -73,9 +73,9 @@ public class CardinalDrag : MonoBehaviour
 			Vector3 touchPosition = touchFinger.GetWorldPosition(0.0f);
 
 			// Touch position relative to this object
-            Vector3 bTouchPosition = transform.InverseTransformVector(touchPosition.x, touchPosition.y, 0);
+            Vector3 localTouchPosition = transform.InverseTransformVector(touchPosition.x, touchPosition.y, 0);
 
-            Vector3 direction = GetDragDirection(touchStartPosition, bTouchPosition);
+            Vector3 direction = GetDragDirection(touchStartPosition, localTouchPosition);
 
 			if (direction != Vector3.zero) {
 				OnDragInDirection(touchObject, direction);

@@ -38,8 +38,8 @@ public class TestRunning : MonoBehaviour
             // or less disables both blocks.
             if (maxSpeed > 0)
             {
-                Vector2 velocity1 = rb2d.velocity;
-                if (velocity1.x < maxSpeed)
+                Vector2 velocity = rb2d.velocity;
+                if (velocity.x < maxSpeed)
                 {
                     rb2d.AddForce(Vector2.right * moveForce);
                 }
