@@ -17,8 +17,7 @@ public class CycleThroughAudioLoopsController : MonoBehaviour
 
     void Start()
     {
-        int id = Random.Range(0, audioLoops.Length);
-        _currentIndex = id;
+        _currentIndex = Random.Range(0, audioLoops.Length);
         StartCoroutine(StartMusic());
     }
 

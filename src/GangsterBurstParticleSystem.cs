@@ -8,7 +8,6 @@ public class GangsterBurstParticleSystem : MonoBehaviour {
 	public ParticleSystem burstParticleSystem;
 
 	public void RunBurst() {
-		ParticleSystem.MainModule mainModule = burstParticleSystem.main;
 		burstParticleSystem.gameObject.SetActive(true);
 		// Resets the system and its children to time zero first, so a repeated burst starts fresh.
 		burstParticleSystem.Simulate(0, true, true);

@@ -28,9 +28,7 @@ public class Interpolation2D : MonoBehaviour
     private float GetInterpolation(float x1, float x2, float y1, float y2, float x)
     {
         // Not clamped: points outside the corners extrapolate, and equal x1 and x2 divide by zero.
-        var result = (x - x1) / (x2 - x1) * (y2 - y1) + y1;
-
-        return result;
+        return (x - x1) / (x2 - x1) * (y2 - y1) + y1;
     }
 
     /// <summary>

@@ -58,7 +58,7 @@ public class SplineToMeshGenerator : MonoBehaviour {
 		List<Vector3> colliderPoints = new List<Vector3>();
 		for (int i = 0; i < samples; i++) {
 			// Runs from 0 to 1 inclusive; samples = 40 gives 0, 1/39, ... 1.
-			float x = (float)i / ((float)samples - 1f);
+			float x = i / (samples - 1f);
 			
 			Vector3 splineControlPoint = transform.InverseTransformPoint(spline.GetPoint(x)); 
 			float ymiddle = yBase;
@@ -86,7 +86,7 @@ public class SplineToMeshGenerator : MonoBehaviour {
 		Vector2[] uvs = new Vector2[points.Count];
 		for (int i = 0; i < uvs.Length; i++) {
 			// u goes from 0 at xmin to 1 at xmax; v is 0 on the bottom row and 1 on the curve row.
-			float x = (float)(points[i].x - xmin) / (xmax - xmin);
+			float x = (points[i].x - xmin) / (xmax - xmin);
 			float y = i % 2 == 0 ? 0f : 1f;
 			if (uvProportional) {
 				x = points[i].x - xmin;
