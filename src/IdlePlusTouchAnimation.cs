@@ -10,7 +10,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DorteTro.Shared.Extensions;
-using Spine.Unity;
 using UnityEngine;
 
 public class IdlePlusTouchAnimation : MonoBehaviour

@@ -3,7 +3,6 @@
  */
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.EventSystems;
 	
 /// <summary>
 /// A Graphic that inherits from graphic but generates no vertices.

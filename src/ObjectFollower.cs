@@ -2,7 +2,6 @@
  * Each frame copies the chosen axes of the target's world position plus offset onto this object;
  * unchecked axes keep their own value.
  */
-using DG.Tweening;
 using UnityEngine;
 
 public class ObjectFollower : MonoBehaviour

@@ -2,7 +2,6 @@
  * Each frame copies the chosen Euler angles of the target plus offset onto this object, keeping
  * the current angles on unchecked axes.
  */
-using DG.Tweening;
 using UnityEngine;
 
 public class RotationFollower : MonoBehaviour

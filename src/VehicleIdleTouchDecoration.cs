@@ -1,7 +1,6 @@
 using System.Collections;
 using Spine.Unity;
 using UnityEngine;
-using Random = UnityEngine.Random;
 
 /// <summary>
 /// Plays the next sound in turn with the active animation for activeDuration seconds, then returns
