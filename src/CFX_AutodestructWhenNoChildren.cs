@@ -5,11 +5,6 @@ using UnityEngine;
 
 public class CFX_AutodestructWhenNoChildren : MonoBehaviour {
 
-    public CFX_AutodestructWhenNoChildren()
-    {
-
-    }
-
     // Update is called once per frame
     void Update()
     {
