@@ -117,7 +117,7 @@ public class HiddenObjectMediator : EventMediator
             }
         }
 
-        List<HiddenObjects.Item> xitems = new List<HiddenObjects.Item>();
+        List<HiddenObjects.Item> unplacedItems = new List<HiddenObjects.Item>();
         // Loop the current items to find some place to hide them
         for (int i = 0; i < hiddenObjects.currentItems.Count; i++)
         {
@@ -131,32 +131,32 @@ public class HiddenObjectMediator : EventMediator
                 // Sorting from small sizes to bigger avoids wasting big locations for small items
                 availableLocations.Sort((x, y) => x.size.CompareTo(y.size));
 
-                LocationData lc = availableLocations[0];
-                view.SetItem(lc.id, item.id);
-                _itemMap[lc.id] = item;
+                LocationData location = availableLocations[0];
+                view.SetItem(location.id, item.id);
+                _itemMap[location.id] = item;
 
                 // Each location holds at most one item.
-                locationCandidates.Remove(lc);
-                Debug.LogFormat("[HiddenObjectMediator::InitializeHiddenObjects] Hiding {0} in {1}", item.id, lc.id);
+                locationCandidates.Remove(location);
+                Debug.LogFormat("[HiddenObjectMediator::InitializeHiddenObjects] Hiding {0} in {1}", item.id, location.id);
             }
             else
             {
                 Debug.LogWarningFormat("[HiddenObjectMediator::InitializeHiddenObjects] Failed to find location for item={0} size={1}", item.id, item.size);
-                xitems.Add(item);
+                unplacedItems.Add(item);
             }
         }
 
         // Unplaced items are removed after the loop so the list is not modified while it is being
         // indexed.
-        if (xitems.Count > 0)
+        if (unplacedItems.Count > 0)
         {
-            foreach (HiddenObjects.Item xitem in xitems)
+            foreach (HiddenObjects.Item unplacedItem in unplacedItems)
             {
-                hiddenObjects.currentItems.Remove(xitem);
+                hiddenObjects.currentItems.Remove(unplacedItem);
             }
 
             // If the dropped item was the one being asked for, a new current item is chosen.
-            if (xitems.Contains(hiddenObjects.currentItem))
+            if (unplacedItems.Contains(hiddenObjects.currentItem))
             {
                 dispatcher.Dispatch(EventId.HO_SET_NEW_CURRENT_ITEM);
             }

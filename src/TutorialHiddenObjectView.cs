@@ -140,10 +140,10 @@ public class TutorialHiddenObjectView : HiddenObjectView
 
     void OnFingerSwipe(LeanFinger finger)
     {
-        Vector2 botScreenDelta = finger.SwipeScreenDelta;
+        Vector2 swipeScreenDelta = finger.SwipeScreenDelta;
         
         // Counts only mostly downward swipes: Y must be negative and larger in size than X.
-        if (_state == State.HintingSwipe && botScreenDelta.y < -Mathf.Abs(botScreenDelta.x))
+        if (_state == State.HintingSwipe && swipeScreenDelta.y < -Mathf.Abs(swipeScreenDelta.x))
         {
             ClearAllHints();
         }
