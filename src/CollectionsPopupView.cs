@@ -24,7 +24,7 @@ public class CollectionsPopupView : View
     public List<GameObject> badges, frames;
 
     private List<string> _rooms = new List<string>();
-    private int _currentRoomId;
+    private int _currentRoomIndex;
 
     /// <summary>
     /// Handlers start as empty lambdas so invoking them never needs a null check.
@@ -87,17 +87,17 @@ public class CollectionsPopupView : View
 
         ClearItems();
 
-        _currentRoomId = 0;
+        _currentRoomIndex = 0;
 
         if (highlightItem)
         {
-            _currentRoomId = _rooms.IndexOf(hiddenObjects.currentItem.roomId);
+            _currentRoomIndex = _rooms.IndexOf(hiddenObjects.currentItem.roomId);
             InitContent(hiddenObjects.currentItem.id);
         }
         else
         {
             // Opens on the first unlocked room.
-            _currentRoomId = 0;
+            _currentRoomIndex = 0;
             InitContent(string.Empty);
         }
     }
@@ -106,9 +106,9 @@ public class CollectionsPopupView : View
     {
         Singleton.Get<AudioService>().PlayEffect(AudioId.UIButtonClickedStandard);
 
-        _currentRoomId--;
+        _currentRoomIndex--;
         // Wraps from the first room to the last; with an empty list this gives -1.
-        _currentRoomId = _currentRoomId != -1 ? _currentRoomId : _rooms.Count - 1;
+        _currentRoomIndex = _currentRoomIndex != -1 ? _currentRoomIndex : _rooms.Count - 1;
 
         AnimateAndUpdate(false);
     }
@@ -117,9 +117,9 @@ public class CollectionsPopupView : View
     {
         Singleton.Get<AudioService>().PlayEffect(AudioId.UIButtonClickedStandard);
 
-        _currentRoomId++;
+        _currentRoomIndex++;
         // With no rooms this is a modulo by zero and throws.
-        _currentRoomId = _currentRoomId % _rooms.Count;
+        _currentRoomIndex = _currentRoomIndex % _rooms.Count;
 
         AnimateAndUpdate(true);
     }
@@ -180,7 +180,7 @@ public class CollectionsPopupView : View
     private void InitContent(string highlightItem = "")
     {
         // Throws when the index is out of range, e.g. -1 from Show.
-        string roomId = _rooms[_currentRoomId];
+        string roomId = _rooms[_currentRoomIndex];
 
         SetupCharacterSkin(roomId);
 
@@ -245,7 +245,7 @@ public class CollectionsPopupView : View
     {
         // Exactly one matching special character replaces the spine character; zero or several
         // matches fall back to it.
-        List<SpecialCharacterContainer> list = specialCharacters.FindAll(obj => obj.id == roomId.ToString());
+        List<SpecialCharacterContainer> list = specialCharacters.FindAll(obj => obj.id == roomId);
 
         if (list.Count == 1)
         {
@@ -253,7 +253,7 @@ public class CollectionsPopupView : View
 
             foreach (SpecialCharacterContainer obj in specialCharacters)
             {
-                obj.gameObject.SetActive(obj.id == roomId.ToString());
+                obj.gameObject.SetActive(obj.id == roomId);
             }
 
             return;
@@ -370,7 +370,7 @@ public class CollectionsPopupView : View
     {
         ClearItems();
 
-        string roomId = _rooms[_currentRoomId];
+        string roomId = _rooms[_currentRoomIndex];
         int badgeState = userState.GetCollectionUpgradeLevel(roomId);
         List<string> roomItems = configuration.hiddenObject.collections[roomId];
         List<CollectionItem> collectionItems = new List<CollectionItem>();

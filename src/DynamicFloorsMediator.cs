@@ -27,8 +27,7 @@ public class DynamicFloorsMediator : EventMediator
     /// </summary>
     private void OnStart()
     {
-        // Despite the variable name, these are the ids of unlocked rooms.
-        List<string> hiddenObjectItems = configuration.hiddenObject.GetUnlockedRoomIds();
-        view.Setup(hiddenObjectItems);
+        List<string> unlockedRoomIds = configuration.hiddenObject.GetUnlockedRoomIds();
+        view.Setup(unlockedRoomIds);
     }
 }

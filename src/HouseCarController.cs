@@ -39,7 +39,7 @@ public class HouseCarController : HouseVehicleController
         garageView.onNewCarLoaded -= HandleNewCarLoaded;
     }
 
-    private void HandleNewCarLoaded(PoliceCarId obj)
+    private void HandleNewCarLoaded(PoliceCarId carId)
     {
         SetupCar(garageView.currentVehicle);
     }
@@ -81,10 +81,10 @@ public class HouseCarController : HouseVehicleController
         // Drive animation loops so it keeps playing for the whole move.
         spineAnimation.state.SetAnimation(SPINE_DEFAULT_TRACK, "start-drive",true);
         Debug.Log("STARTING VEHICLE");
-        StartCoroutine(MoveTruckOut(onStarted));
+        StartCoroutine(MoveCarOut(onStarted));
     }
 
-    IEnumerator MoveTruckOut(Action onFinished)
+    IEnumerator MoveCarOut(Action onFinished)
     {
         yield return new WaitForSeconds(2);
 

@@ -88,14 +88,14 @@ public class StationMediator : EventMediator {
 	}
 
 	protected virtual void SetUpEvent() {
-        float timeToFight = Random.Range(10.0f, 20.0f);
+        float timeToAlert = Random.Range(10.0f, 20.0f);
         // With no captives the breakout time is infinite, so the alert always wins. Each captive
         // shortens the upper bound by 3 s; e.g. 2 captives gives a range of 10–24 s.
         float timeToBreakOut = mission.gangstersCaught.Count > 0 ? Random.Range(10.0f, 30.0f - mission.gangstersCaught.Count * 3.0f) : float.MaxValue;
         // Waits for whichever event comes first.
-        float delay = timeToFight < timeToBreakOut ? timeToFight : timeToBreakOut;
+        float delay = timeToAlert < timeToBreakOut ? timeToAlert : timeToBreakOut;
 
-		StartCoroutine(RunEvent(delay, timeToBreakOut, timeToFight));
+		StartCoroutine(RunEvent(delay, timeToBreakOut, timeToAlert));
 	}
 
 	protected virtual IEnumerator RunEvent (float delay, float timeToBreakOut, float timeToAlert) {
