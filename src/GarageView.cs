@@ -52,8 +52,7 @@ public class GarageView : View
         Debug.LogFormat("[GarageView] Loading asset from path {0}", PathForAssetId(matches[0].assetId));
         UnityEngine.Object resource = Resources.Load(PathForAssetId(matches[0].assetId));
 
-        GameObject police = Instantiate(resource, carContainer.transform) as GameObject;
-        currentVehicle = police;
+        currentVehicle = Instantiate(resource, carContainer.transform) as GameObject;
 
         // Frees the destroyed car's assets that nothing references any more.
         Resources.UnloadUnusedAssets();

@@ -125,7 +125,7 @@ public class HiddenObjectMediator : EventMediator
 
             // Location and item sizes are compared by their enum values, so a larger value means a
             // larger slot.
-            List<LocationData> availableLocations = locationCandidates.FindAll(loc => (int)loc.size >= (int)item.size);
+            List<LocationData> availableLocations = locationCandidates.FindAll(loc => loc.size >= item.size);
             if (availableLocations.Count > 0)
             {
                 // Sorting from small sizes to bigger avoids wasting big locations for small items
@@ -167,14 +167,14 @@ public class HiddenObjectMediator : EventMediator
     {
         // The running check keeps repeated state events from restarting a search that is already
         // in progress.
-        if (house.state == global::House.State.HiddenObject && !GameRunning())
+        if (house.state == House.State.HiddenObject && !GameRunning())
         {
             StartSearchForNextItem();
         }
 
         // An accepted alert interrupts the search and resets the state, so a later return to
         // HiddenObject starts a fresh search.
-        if (house.state == global::House.State.AlertAccepted)
+        if (house.state == House.State.AlertAccepted)
         {
             if (_state == State.AskedToSearch || _state == State.Searching)
             {

@@ -118,9 +118,8 @@ public class HiddenObjectView : View
         // Each call loads and instantiates a new copy of the item prefab.
         UnityEngine.Object gameObjectResource = Resources.Load(HiddenObjectItem.GetResourcePath(itemId));
         GameObject gameObject = Instantiate(gameObjectResource) as GameObject;
-        HiddenObjectItem itemView = gameObject.GetComponent<HiddenObjectItem>();
 
-        return itemView;
+        return gameObject.GetComponent<HiddenObjectItem>();
     }
 
     public void AskForItem(string itemId, string roomId)

@@ -175,7 +175,7 @@ public class HouseMediator : EventMediator
 
     protected virtual void OnHouseStateUpdated(IEvent payload)
     {
-        if (house.state == global::House.State.ReadyForMissionLaunch)
+        if (house.state == House.State.ReadyForMissionLaunch)
         {
             Debug.Log("[HouseMediator::OnHouseStateUpdated] Launching mission vehicle");
             dispatcher.Dispatch(EventId.MISSION_SELECT_SCENE);

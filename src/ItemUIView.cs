@@ -60,8 +60,7 @@ public class ItemUIView : View
         GameObject instance = Instantiate(resourceObject) as GameObject;
         instance.SetActive(false);
         instance.transform.SetParent(transform.parent);
-        HiddenObjectItem item = instance.GetComponent<HiddenObjectItem>();
         
-        return item;
+        return instance.GetComponent<HiddenObjectItem>();
     }
 }
