@@ -75,7 +75,7 @@ public class HouseView : View {
 
 		_currentVehicleDriver = datas[0];
 
-		// Camera input stays locked from here on, and the shown code never unlocks it.
+		// Camera input stays locked from here on, and this view never unlocks it.
 		cameraController.LockInput();
 		cameraController.MoveToNode(_currentVehicleDriver.zoomInNode, 1.0f, delegate {});
 		_currentVehicleDriver.vehicle.StartVehicle(OnVehicleStarted);
