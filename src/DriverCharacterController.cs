@@ -103,8 +103,8 @@ public class DriverCharacterController : MonoBehaviour
         });
         Vector3 inVehicleDestination = inVehiclePosition.transform.position;
         // The hop into the vehicle always takes half a second, whatever the distance.
-        float duration2 = 0.5f;
-        sequence.Append(characterContainer.transform.DOMove(inVehicleDestination, duration2).SetEase(Ease.Linear));
+        float hopInDuration = 0.5f;
+        sequence.Append(characterContainer.transform.DOMove(inVehicleDestination, hopInDuration).SetEase(Ease.Linear));
         // The driver's skeleton is hidden as soon as the vehicle is told the driver has entered.
         sequence.AppendCallback(() => {
             vehicle.DriverEnters();

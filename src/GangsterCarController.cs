@@ -52,14 +52,14 @@ public class GangsterCarController : MonoBehaviour {
     /// </summary>
     private void AdjustSpeed(PoliceCarController policeCar) {
         var policeRb = policeCar.wheelJoints[0].gameObject.GetComponent<Rigidbody2D>();
-        var policeWjs = policeCar.wheelJoints;
+        var policeWheelJoints = policeCar.wheelJoints;
         var distance = this.crookCarRigidbody.gameObject.transform.position.x - policeRb.gameObject.transform.position.x;
         // A positive difference means this car is nearer than 20 units ahead of the police car.
         var distanceDif = (TARGET_DISTANCE - distance);
         for (int i = 0; i < wheelJoints.Length; i++) {
             var wheel = wheelJoints[i];
             var motor = wheel.motor;
-            var policeMotor = policeWjs[i].motor;
+            var policeMotor = policeWheelJoints[i].motor;
             // Closes 10% of the motor-speed gap to the police car on each physics step.
             var policeSpeedDif = (policeMotor.motorSpeed - motor.motorSpeed) * 0.1f;
             // Motor speed is negative for forward here, so a car that is too close gets a more

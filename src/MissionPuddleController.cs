@@ -33,7 +33,7 @@ public class MissionPuddleController : MonoBehaviour {
     /// Both trigger and solid contacts end here, and each wheel that touches starts its own splash
     /// and sound.
     /// </summary>
-    private void OnCollision(TruckWheel character) {
+    private void OnCollision(TruckWheel wheel) {
         Debug.Log("[MissionPuddleController::OnCollision] Triggering puddle");
         StartCoroutine(this.ShowSplash());
 

@@ -40,7 +40,7 @@ public class SceneryElementSpawner : MonoBehaviour {
 				this.prefabs[i].SetActive(false);
 			}
 		}
-		this.InititalizeSceneryElements();
+		this.InitializeSceneryElements();
 		this._shouldSpawn = true;
 	}
 
@@ -94,7 +94,7 @@ public class SceneryElementSpawner : MonoBehaviour {
 	/// Shuffle-bag draw: each prefab appears once per cycle, and a repeat can only happen across a
 	/// refill.
 	/// </summary>
-	private void InititalizeSceneryElements() {
+	private void InitializeSceneryElements() {
         // Prepare an item pool, so we could remove repeating items in a row
 		List<GameObject> itemPool = new List<GameObject>(this.prefabs);
 		itemPool.Shuffle();
