@@ -87,7 +87,6 @@ public class AccidentMissionLocation : MissionLocation
     }
 
     public override MissionLocationData ToData(){
-		MissionLocationData data = base.ToData();
-		return data;
+		return base.ToData();
 	}
 }

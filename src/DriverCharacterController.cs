@@ -59,8 +59,7 @@ public class DriverCharacterController : MonoBehaviour
         {
             float delay = UnityEngine.Random.Range(8f, 14f);
             // Range(0, 3) gives 0, 1 or 2, so scratching is picked twice as often as nose picking.
-            int random = UnityEngine.Random.Range(0, 3);
-            switch (random)
+            switch (UnityEngine.Random.Range(0, 3))
             {
                 default:
                     // Case 0

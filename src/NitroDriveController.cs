@@ -120,9 +120,7 @@ public class NitroDriveController : MonoBehaviour
     {
         if (_chargeLevel < 1 && _isRecharging)
         {
-            float value = Time.deltaTime / rechargeDuration;
-
-            _chargeLevel += value;
+            _chargeLevel += Time.deltaTime / rechargeDuration;
 
             if (_chargeLevel >= 1)
             {
@@ -139,9 +137,7 @@ public class NitroDriveController : MonoBehaviour
         {
             // Draining a full gauge takes boostDuration seconds; at zero the car falls back to
             // Fast.
-            float value = Time.deltaTime / boostDuration;
-
-            _chargeLevel -= value;
+            _chargeLevel -= Time.deltaTime / boostDuration;
 
             if (_chargeLevel <= 0)
             {

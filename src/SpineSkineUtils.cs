@@ -39,9 +39,8 @@ public static class SpineSkineUtils
     public static void SetCharacterSkin(this Skeleton skeleton, CharacterId id)
     {
         var characterSkin = skeleton.data.FindSkin(GetCharacterSkinString(id));
-        var mergedSkins = characterSkin;
 
-        skeleton.SetSkin(mergedSkins);
+        skeleton.SetSkin(characterSkin);
     }
 
     public static string GetCharacterSkinString(CharacterId character)

@@ -146,7 +146,7 @@ public class WantedView : SOLLENEXBaseView
 			fillNormal.gameObject.SetActive(activeFillObject == fillNormal);
 			
 			// The fill grows with elapsed time, e.g. 4 seconds gives 0.4.
-			activeFillObject.fillAmount = (float) Mathf.FloorToInt(timeUsed) / DURATION;
+			activeFillObject.fillAmount = Mathf.FloorToInt(timeUsed) / DURATION;
 
 			yield return new WaitForSeconds(1);
 			timeUsed++;
@@ -215,8 +215,8 @@ public class WantedView : SOLLENEXBaseView
 
 		    // Staggers the fades: button i starts at 1 + 0.3i seconds, e.g. the third at 1.6 s,
 		    // and fades over 0.3 s.
-		    button.image.DOFade(1, .3f).SetDelay((float) (i * .3f + 1));
-		    button.GetComponentInChildren<Text>().DOFade(1, .3f).SetDelay((float) (i * .3f + 1));
+		    button.image.DOFade(1, .3f).SetDelay(i * .3f + 1);
+		    button.GetComponentInChildren<Text>().DOFade(1, .3f).SetDelay(i * .3f + 1);
 	    }
     }
 
