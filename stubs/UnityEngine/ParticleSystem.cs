@@ -20,8 +20,6 @@ namespace UnityEngine
         /// </summary>
         public EmissionModule emission => new EmissionModule(this);
 
-        public MainModule main => new MainModule(this);
-
         public void Play(bool withChildren = true)
         {
             foreach (var system in Systems(withChildren))
@@ -83,19 +81,6 @@ namespace UnityEngine
             {
                 get { return system.emissionEnabled; }
                 set { system.emissionEnabled = value; }
-            }
-        }
-
-        /// <summary>
-        /// The main settings; the game reads none of them yet.
-        /// </summary>
-        public struct MainModule
-        {
-            private readonly ParticleSystem system;
-
-            internal MainModule(ParticleSystem system)
-            {
-                this.system = system;
             }
         }
     }
